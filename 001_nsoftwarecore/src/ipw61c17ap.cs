@@ -1,0 +1,273 @@
+using System;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+
+namespace nsoftware.core
+{
+	internal class ipw61c17ap:ipw61c17ah
+	{
+		private bool writeToFile;
+		private int mode = 0;
+		internal long fr;
+		internal bool d;
+		private ipw61c17g owner;
+		internal ipw61c17x fs = null;
+		internal ipw61c17ap(ipw61c17g client, object context):base(null, context)
+		{
+			owner = client;
+			this.ah(((ipw61c17ag)client).c);
+			this.c();
+		}
+		internal ipw61c17ap(ipw61c17g client, Socket socket, object context):base(null, socket, context)
+		{
+			owner = client;
+			try
+			{
+				this.z(j2cs.ipw61c17i.a("MustUseThreadPool=true"));
+			}
+			catch (Exception)
+			{
+			}
+			this.ah(((ipw61c17ag)client).c);
+			this.c();
+		}
+		internal  override void ao()
+		{
+			base.ao();
+			owner.ao();
+		}
+		internal void c()
+		{
+			if (((ipw61c17i)owner).r.ea == null)
+			{
+				return;
+			}
+			StringBuilder files = new StringBuilder();
+			string[] names = ((ipw61c17i)owner).r.ea.g;
+			string first = names[0];
+			ipw61c17a settings = ((ipw61c17i)owner).r.ea;
+			int count = settings.ev = (settings.ev + 1);
+			// Inserts ".DATA" plus a running count before the last dot of the first name, e.g.
+			// "log.txt" with count 3 becomes "log.DATA3.txt"; needs a dot in the name.
+			files.Append(first.Insert(first.LastIndexOf('.'), ".DATA" + count));
+			for (int index = 1; index < names.Length; index++)
+			{
+				files.Append(';').Append(names[index]);
+			}
+			((ipw61c17i)this).r.c(files.ToString());
+		}
+		private void finishTransfer()
+		{
+			this.au();
+			owner.aa();
+		}
+		private void runTransfer()
+		{
+			try
+			{
+				lock (((ipw61c17aq)this).s)
+				{
+					((ipw61c17ag)this).a(System.Threading.Thread.CurrentThread);
+				}
+				// Receiving is turned on before the owner starts, so no data is missed.
+				this.i(true);
+				owner.q();
+				this.finishTransfer();
+			}
+			finally
+			{
+				lock (((ipw61c17aq)this).s)
+				{
+					// Runs under the lock even when the transfer throws.
+					this.y();
+				}
+			}
+		}
+		internal void e()
+		{
+			try
+			{
+				// An empty local file name means data goes to the owner instead of a file.
+				writeToFile = !(g.b() == 0);
+				if (writeToFile)
+				{
+					try
+					{
+						((ipw61c17ah)this).a(fr);
+					}
+					catch (ipw61c17x ex)
+					{
+						// An open failure is recorded and reported but the transfer still runs, so
+						// data is drained and discarded.
+						fs = ex;
+						owner.al(fs);
+					}
+				}
+				mode = 1;
+				// Owner setting ga of 1 selects line splitting; otherwise chunks arrive unsplit.
+				base.d((owner.ga == 1) ? ipw61c17aq.k : ipw61c17aq.b);
+				this.runTransfer();
+			}
+			finally
+			{
+				this.ar();
+			}
+		}
+		internal void a(int transferMode)
+		{
+			mode = transferMode;
+			base.d(ipw61c17aq.k);
+			this.runTransfer();
+		}
+		public override void ap(ipw61c17x error)
+		{
+			d = true;
+			base.ap(error);
+		}
+		public override void aq(byte[] data, bool lineEnd)
+		{
+			switch (mode)
+			{
+			case 0:
+				break;
+			case 1:
+			{
+				// Counts every received byte, even after a file error, so the total matches the
+				// stream.
+				fr += data.Length;
+				try
+				{
+					if (fs != null)
+					{
+						break;
+					}
+					if (writeToFile)
+					{
+						this.a(data, lineEnd ? ipw61c17aq.n : ipw61c17aq.b);
+						if (lineEnd)
+						{
+							// Line terminators are written back to the file and included in the
+							// byte total.
+							fr += ipw61c17aq.k.Length;
+						}
+						owner.ar(fr, ipw61c17aq.b);
+					}
+					else
+					{
+						owner.ar(fr, data);
+						if (lineEnd)
+						{
+							fr += ipw61c17aq.k.Length;
+							owner.ar(fr, ipw61c17aq.k);
+						}
+					}
+				}
+				catch (ipw61c17x ex)
+				{
+					fs = ex;
+					owner.al(fs);
+				}
+				break;
+			}
+			case 2:
+			{
+				j2cs.ipw61c17i entry = q.f(data);
+				owner.a(entry, entry, false, 0L, ipw61c17aq.d);
+				break;
+			}
+			case 3:
+				this.a(q.f(data));
+				break;
+			}
+		}
+		internal void a(j2cs.ipw61c17i line)
+		{
+			// Skips the "total" summary line of Unix listings.
+			if (line.g("total"))
+			{
+				return;
+			}
+			j2cs.ipw61c17i fileName = j2cs.ipw61c17i.a("");
+			j2cs.ipw61c17i fileTime = j2cs.ipw61c17i.a("");
+			long fileSize = 0L;
+			bool isDir = false;
+			try
+			{
+				j2cs.ipw61c17d tokens = new j2cs.ipw61c17d(line);
+				// A leading digit means a DOS style line: date, time, then size or <DIR>.
+				if (line.b(0) >= '0' && line.b(0) <= '9')
+				{
+					fileTime = j2cs.ipw61c17i.a(j2cs.ipw61c17i.a(tokens.c(), j2cs.ipw61c17i.a(" ")), tokens.c());
+					j2cs.ipw61c17i sizeField;
+					isDir = (sizeField = tokens.c()).e("<DIR>");
+					if (!isDir)
+					{
+						j2cs.ipw61c17c digits = new j2cs.ipw61c17c();
+						int index = 0;
+						int length = sizeField.b();
+						char ch;
+						while (index < length)
+						{
+							if ((ch = sizeField.b(index)) >= '0' && ch <= '9')
+							{
+								digits.a(ch);
+							}
+							index++;
+						}
+						// Keeps digits only, so "1,234" parses as 1234; an empty result throws and
+						// is swallowed.
+						fileSize = long.Parse(j2cs.ipw61c17i.a(digits.a()));
+					}
+				}
+				else
+				{
+					// Unix style: the first three fields are skipped; size is tried in the fourth,
+					// then the fifth field, to cope with an absent group column.
+					isDir = (line.b(0) == 'd');
+					tokens.c();
+					tokens.c();
+					tokens.c();
+					j2cs.ipw61c17i sizeField = tokens.c();
+					try
+					{
+						fileSize = long.Parse(j2cs.ipw61c17i.a(sizeField));
+						fileTime = tokens.c();
+						try
+						{
+							fileSize = long.Parse(j2cs.ipw61c17i.a(fileTime));
+							fileTime = tokens.c();
+						}
+						catch (Exception)
+						{
+						}
+					}
+					catch (Exception)
+					{
+						try
+						{
+							fileSize = long.Parse(j2cs.ipw61c17i.a(tokens.c()));
+						}
+						catch (Exception)
+						{
+						}
+						fileTime = tokens.c();
+					}
+					// The date is three fields, e.g. "Jan" "5" "12:30".
+					fileTime = j2cs.ipw61c17i.a(fileTime, j2cs.ipw61c17i.a(j2cs.ipw61c17i.a(" "), tokens.c()));
+					fileTime = j2cs.ipw61c17i.a(fileTime, j2cs.ipw61c17i.a(j2cs.ipw61c17i.a(" "), tokens.c()));
+				}
+				// The name is the rest of the line, so names with spaces stay whole.
+				fileName = j2cs.ipw61c17i.a(tokens.c(), tokens.e() ? tokens.a(j2cs.ipw61c17i.a("")) : ipw61c17aq.d);
+			}
+			catch (Exception)
+			{
+			}
+			owner.a(line, fileName, isDir, fileSize, fileTime);
+		}
+		public override void ar(long total, byte[] data)
+		{
+			owner.ar(total, ipw61c17aq.b);
+		}
+	}
+}

@@ -1,0 +1,13 @@
+namespace nsoftware.core
+{
+	/// <summary>
+	/// Transfer error carrying a numeric code and message, e.g. 303 open failure, 304 write
+	/// failure, 305 read failure.
+	/// </summary>
+	internal class ipw61c17b:ipw61c17x
+	{
+		internal ipw61c17b(int code, j2cs.ipw61c17i message):base(code, message)
+		{
+		}
+	}
+}
