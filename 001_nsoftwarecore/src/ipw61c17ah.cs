@@ -42,7 +42,7 @@ namespace nsoftware.core
 		{
 			// Reports 0 when the stored timeout is the no-timeout marker, undoing the mapping in
 			// ah.
-			return ((base.ai() == 2147483) ? 0 : base.c);
+			return ((base.ai() == 2147483) ? 0 : ((ipw61c17ag)this).c);
 		}
 		internal ipw61c17ah(object component, object context):this(component, (Socket)null, context)
 		{
@@ -387,8 +387,8 @@ namespace nsoftware.core
 		}
 
 		protected internal static byte[] fn = ipw61c17e.a(j2cs.ipw61c17i.a(" "));
-		protected internal static byte[] b = ipw61c17e.a(j2cs.ipw61c17i.a("-"));
-		protected internal static bool c = true;
+		protected internal static byte[] fl = ipw61c17e.a(j2cs.ipw61c17i.a("-"));
+		protected internal static bool fm = true;
 		protected internal static bool fo = false;
 	}
 }

@@ -1,0 +1,34 @@
+namespace nsoftware.core
+{
+	/// <summary>
+	/// The events of ipw61c17g, implemented by its owner.
+	/// </summary>
+	internal interface ipw61c17ad
+	{
+		/// <summary>
+		/// A protocol line: 0 sent, 1 received, 2 a client message.
+		/// </summary>
+		void b(int direction, j2cs.ipw61c17i line);
+		/// <summary>
+		/// A transfer starts.
+		/// </summary>
+		void b();
+		/// <summary>
+		/// Transfer progress: the bytes so far and the data, which may be empty.
+		/// </summary>
+		void a(long total, byte[] data);
+		/// <summary>
+		/// A transfer ends.
+		/// </summary>
+		void a();
+		void a(j2cs.ipw61c17i line, j2cs.ipw61c17i fileName, bool isDirectory, long fileSize, j2cs.ipw61c17i fileTime);
+		/// <summary>
+		/// An error code and text.
+		/// </summary>
+		void a(int code, j2cs.ipw61c17i text);
+		/// <summary>
+		/// A connection status change.
+		/// </summary>
+		void a(j2cs.ipw61c17i text, int code, j2cs.ipw61c17i description);
+	}
+}

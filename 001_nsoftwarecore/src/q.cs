@@ -1,0 +1,23 @@
+using System.Text;
+
+namespace nsoftware.core
+{
+	/// <summary>
+	/// Converts between text and UTF-8 bytes: commands sent and listing lines received.
+	/// </summary>
+	internal static class q
+	{
+		public static byte[] d(j2cs.ipw61c17i text)
+		{
+			return Encoding.UTF8.GetBytes(j2cs.ipw61c17i.a(text));
+		}
+		public static j2cs.ipw61c17i d(byte[] data, int offset, int length)
+		{
+			return j2cs.ipw61c17i.a(Encoding.UTF8.GetString(data, offset, length));
+		}
+		public static j2cs.ipw61c17i f(byte[] data)
+		{
+			return d(data, 0, data.Length);
+		}
+	}
+}
