@@ -10,10 +10,11 @@ namespace UpgradeFirmware
 	{
 		public AboutBox()
 		{
-			AssemblyCopyrightAttribute copyright = ( AssemblyCopyrightAttribute )Assembly.GetExecutingAssembly().GetCustomAttribute( typeof( AssemblyCopyrightAttribute ) );
+			Assembly assembly = Assembly.GetExecutingAssembly();
+			string product = assembly.GetCustomAttribute<AssemblyProductAttribute>().Product;
 			Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
 			Label label = new Label { Dock = DockStyle.Fill, Padding = new Padding( 12 ) };
-			label.Text = Application.ProductName + "\r\n\r\nVersion " + Application.ProductVersion + "\r\n\r\n" + copyright.Copyright;
+			label.Text = product + "\r\n\r\nVersion " + assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>().InformationalVersion + "\r\n\r\n" + assembly.GetCustomAttribute<AssemblyCopyrightAttribute>().Copyright;
 			Controls.Add( label );
 			Controls.Add( ok );
 			AcceptButton = ok;
@@ -23,7 +24,7 @@ namespace UpgradeFirmware
 			MinimizeBox = false;
 			ShowInTaskbar = false;
 			StartPosition = FormStartPosition.CenterParent;
-			Text = "About " + Application.ProductName;
+			Text = "About " + product;
 		}
 	}
 }
