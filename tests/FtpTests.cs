@@ -2,6 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using nsoftware.IPWorks;
 using Xunit;
 
@@ -129,6 +134,45 @@ namespace Tests
 			ftp.User = "anonymous";
 			ftp.Logon();
 			Assert.Equal("/", ftp.RemotePath);
+		}
+
+		[Fact]
+		public void RepliesAreReadWholeAcrossPacketsAndLines()
+		{
+			instrument.Stop();
+			TcpListener listener = new TcpListener(IPAddress.Loopback, 21);
+			listener.Start();
+			try
+			{
+				Task server = Task.Run(() =>
+				{
+					using (TcpClient client = listener.AcceptTcpClient())
+					{
+						NetworkStream stream = client.GetStream();
+						StreamReader reader = new StreamReader(stream);
+						foreach (string part in new[] { "220-Wel", "come\r\n220-second\r\n2", "20 ready\r\n", null, "331 Password required.\r\n", null })
+						{
+							if (part == null)
+							{
+								reader.ReadLine();
+								continue;
+							}
+							stream.Write(Encoding.ASCII.GetBytes(part), 0, part.Length);
+							Thread.Sleep(50);
+						}
+					}
+				});
+				Ftp ftp = new Ftp("<IPWORKS-RUNTIME-LICENSE>") { User = "ftpuser", Password = "secret", RemoteHost = "127.0.0.1" };
+				ftp.OnPITrail += (sender, e) => trail.Add(e.Message);
+				Assert.Equal("Connection closed.", Assert.ThrowsAny<Exception>(() => ftp.Logon()).Message);
+				Assert.Equal(new[] { "Connecting to FTP server.", "220-Welcome", "220-second", "220 ready", "USER ftpuser", "331 Password required.", "PASS secret" }, trail);
+				server.Wait();
+			}
+			finally
+			{
+				listener.Stop();
+				instrument.Start(Instrument.Password);
+			}
 		}
 	}
 }
