@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -122,6 +123,14 @@ namespace Tests
 			Assert.True(new FileInfo(ftp.LocalFile).Length < data.Length);
 			ftp.RemotePath = "\\Hard Disk";
 			Assert.Equal("/Hard Disk", ftp.RemotePath);
+
+			// An append upload moves data too, so it is aborted the same way.
+			File.WriteAllBytes(Path.Combine(local, "append.bin"), data);
+			ftp.RemoteFile = "append.bin";
+			ftp.LocalFile = Path.Combine(local, "append.bin");
+			object engine = typeof(Ftp).GetField("engine", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ftp);
+			Assert.Equal("Transfer aborted.", Assert.Throws<TargetInvocationException>(() => engine.GetType().GetMethod("af").Invoke(engine, null)).InnerException.Message);
+			Assert.True(new FileInfo(instrument.PathOf("Hard Disk/append.bin")).Length < data.Length);
 		}
 
 		[Fact]

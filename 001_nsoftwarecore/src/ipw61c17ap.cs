@@ -49,8 +49,9 @@ namespace nsoftware.core
 			ipw61c17a settings = ((ipw61c17i)owner).r.ea;
 			int count = settings.ev = (settings.ev + 1);
 			// Inserts ".DATA" plus a running count before the last dot of the first name, e.g.
-			// "log.txt" with count 3 becomes "log.DATA3.txt"; needs a dot in the name.
-			files.Append(first.Insert(first.LastIndexOf('.'), ".DATA" + count));
+			// "log.txt" with count 3 becomes "log.DATA3.txt"; a name with no dot gets it at the end.
+			int dot = first.LastIndexOf('.');
+			files.Append(first.Insert(dot < 0 ? first.Length : dot, ".DATA" + count));
 			for (int index = 1; index < names.Length; index++)
 			{
 				files.Append(';').Append(names[index]);

@@ -1028,7 +1028,7 @@ namespace nsoftware.core
             }
           }
           // While another operation runs, 14, 15 and 1 still return without doing anything unless
-          // the running operation is 2, 5, 4, 8 or 9. Those are the ones that switch TYPE
+          // the running operation is 2, 5, 12, 13, 4, 8 or 9. Those are the ones that switch TYPE
           // themselves or move data.
           if (currentOperation != 0)
           {
@@ -1036,7 +1036,7 @@ namespace nsoftware.core
             {
               throw new ipw61c17ak(143);
             }
-            if (currentOperation != 2 && currentOperation != 5 && currentOperation != 4 && currentOperation != 8 && currentOperation != 9)
+            if (currentOperation != 2 && currentOperation != 5 && currentOperation != 12 && currentOperation != 13 && currentOperation != 4 && currentOperation != 8 && currentOperation != 9)
             {
               return;
             }
