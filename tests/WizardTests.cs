@@ -203,7 +203,7 @@ namespace Tests
 			Assert.Equal(File.ReadAllBytes(update), File.ReadAllBytes(instrument.PathOf("Hard Disk/Upgrade/update.exe")));
 			Assert.False(File.Exists(instrument.PathOf("Hard Disk/Upgrade/update.tmp")));
 			Assert.Equal(installed, File.ReadAllBytes(Directory.GetFiles(backup, "Backup*.exe").Single()));
-			Assert.Equal("config", File.ReadAllText(Directory.GetFiles(backup, "config*.exe").Single()));
+			Assert.Equal("config", File.ReadAllText(Directory.GetFiles(backup, "config*.bin").Single()));
 		}
 
 		[Fact]
@@ -287,7 +287,7 @@ namespace Tests
 			Wizard.Run(wizard =>
 			{
 				ToTarget(wizard, false, image);
-				Assert.Equal("Instrument Upgrade Failed: Transfer aborted.", wizard.Upgrade(() =>
+				Assert.Equal("Instrument Upgrade Utility: Operation was canceled", wizard.Upgrade(() =>
 				{
 					wizard.WaitFor(() => wizard.Text("labelCheckStep4") == "Transferring File");
 					wizard.Click("Cancel");

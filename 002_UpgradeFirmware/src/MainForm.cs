@@ -76,9 +76,10 @@ namespace UpgradeFirmware
         private bool DownloadFile( string source, string destination )
         {
             bool ret = true;
+            Ftp ftp = null;
             try
             {
-                Ftp ftp = new Ftp( "<IPWORKS-RUNTIME-LICENSE>" );
+                ftp = new Ftp( "<IPWORKS-RUNTIME-LICENSE>" );
                 if( ftp != null )
                 {
                     ftp.User = "ftpuser";
@@ -99,6 +100,14 @@ namespace UpgradeFirmware
             {
                 ret = false;
             }
+            finally
+            {
+                // The connection is closed whether or not the download succeeded.
+                if( ftp != null )
+                {
+                    ftp.Logoff();
+                }
+            }
             return ret;
         }
 
@@ -118,7 +127,11 @@ namespace UpgradeFirmware
             {
                 try
                 {
-                    m_BackFolder = Application.StartupPath + "\\Backup\\" + ipAddressControl1.Text;
+                    // The controls belong to the UI thread, so their text is read there.
+                    string address = ( string )this.Invoke( new Func<string>( () => ipAddressControl1.Text ) );
+                    string instrumentFile = ( string )this.Invoke( new Func<string>( () => textBoxInstrument.Text ) );
+                    string osFile = ( string )this.Invoke( new Func<string>( () => textBoxOSFileLocation.Text ) );
+                    m_BackFolder = Application.StartupPath + "\\Backup\\" + address;
                     Directory.CreateDirectory( m_BackFolder );
                     DateTime now = DateTime.Now;
                     // The date, time and millisecond parts form a yyyyMMdd_HHmmss_fff stamp, so
@@ -129,7 +142,7 @@ namespace UpgradeFirmware
                     if( this.radioButtonFirmware.Checked == true )
                     {
                         m_UpdatingOS = false;
-                        m_UpdateFilePath = textBoxInstrument.Text;
+                        m_UpdateFilePath = instrumentFile;
                         m_DestinationPath = "update.exe";
                         m_BackFilePath = m_BackFolder + "\\Backup" + date + "_" + time + "_" + millisecond + ".exe";
                         m_BackFileSource = "\\Hard Disk\\Device\\Device.exe";
@@ -138,7 +151,7 @@ namespace UpgradeFirmware
                     else
                     {
                         m_UpdatingOS = true;
-                        m_UpdateFilePath = textBoxOSFileLocation.Text;
+                        m_UpdateFilePath = osFile;
                         m_DestinationPath = "nk.bin";
                         m_BackFilePath = m_BackFolder + "\\Nk" + date + "_" + time + "_" + millisecond + ".bin";
                         m_BackFileSource = "\\Hard Disk\\nk.bin";
@@ -163,7 +176,7 @@ namespace UpgradeFirmware
                         m_Ftp.OnDirList += new Ftp.OnDirListHandler( m_Ftp_OnDirList );
                         m_Ftp.User = "ftpuser";
                         m_Ftp.Password = "<FTP-PASSWORD>";
-                        m_Ftp.RemoteHost = ipAddressControl1.Text;
+                        m_Ftp.RemoteHost = address;
                         m_Ftp.TransferMode = FtpTransferModes.tmBinary;
                         m_Ftp.Overwrite = true;
                         m_Ftp.RemotePath = "\\Hard Disk";
@@ -204,7 +217,7 @@ namespace UpgradeFirmware
                             if( m_UpdatingOS == false )
                             {
                                 m_Ftp.RemoteFile = "\\Hard Disk\\config.bin";
-                                m_Ftp.LocalFile = m_BackFolder + "\\config" + date + "_" + time + "_" + millisecond + ".exe";
+                                m_Ftp.LocalFile = m_BackFolder + "\\config" + date + "_" + time + "_" + millisecond + ".bin";
                                 m_State = eSteps.DownloadExistingFile;
                                 ReportProgress( worker, m_State, ReportState.eResult.None, "Backing up config File", 0 );
                                 CheckCancel( worker, e );
@@ -276,27 +289,38 @@ namespace UpgradeFirmware
                 }
                 catch( Exception exception )
                 {
-                    // Cleanup any files left
-                    m_Ftp.RemotePath = m_DestinationFolder;
-                    // Cleanup after an error or cancel removes the temporary upload.
-                    try
+                    // Before the connection object exists there is nothing on the instrument to
+                    // clean up.
+                    if( m_Ftp != null )
                     {
-                        m_Ftp.DeleteFile( "update.tmp" );
-                    }
-                    catch( Exception )
-                    {
-                    }
-                    // For an application upgrade, update.exe is also removed so no partial new
-                    // version is left behind. An OS upgrade leaves nk.bin in place.
-                    if( m_UpdatingOS == false )
-                    {
+                        // Cleanup any files left
+                        m_Ftp.RemotePath = m_DestinationFolder;
+                        // Cleanup after an error or cancel removes the temporary upload.
                         try
                         {
-                            m_Ftp.DeleteFile( m_DestinationPath );
+                            m_Ftp.DeleteFile( "update.tmp" );
                         }
                         catch( Exception )
                         {
                         }
+                        // For an application upgrade, update.exe is also removed so no partial new
+                        // version is left behind. An OS upgrade leaves nk.bin in place.
+                        if( m_UpdatingOS == false )
+                        {
+                            try
+                            {
+                                m_Ftp.DeleteFile( m_DestinationPath );
+                            }
+                            catch( Exception )
+                            {
+                            }
+                        }
+                    }
+                    // A transfer aborted by Cancel arrives here without passing CheckCancel, so
+                    // the pending cancel is taken here.
+                    if( worker.CancellationPending == true )
+                    {
+                        e.Cancel = true;
                     }
                     // A cancel is swallowed so the worker completes as Cancelled. Any other error
                     // is rethrown so RunWorkerCompleted gets it in e.Error.
@@ -308,8 +332,12 @@ namespace UpgradeFirmware
                 }
                 finally
                 {
-                    // Logoff runs on success, failure and cancel alike.
-                    m_Ftp.Logoff();
+                    // Logoff runs on success, failure and cancel alike, once the connection
+                    // object exists.
+                    if( m_Ftp != null )
+                    {
+                        m_Ftp.Logoff();
+                    }
                 }
             }
         }
@@ -341,7 +369,8 @@ namespace UpgradeFirmware
             if( backgroundWorker.CancellationPending == true )
             {
                 // Cancelling mid-transfer aborts the FTP call. The exception it raises reaches the
-                // outer catch, and the next CheckCancel is never hit.
+                // outer catch, which takes the pending cancel, and the next CheckCancel is never
+                // hit.
                 m_Ftp.Abort();
             }
             ReportProgress( backgroundWorker, m_State, ReportState.eResult.None, "Transferring File", progress );
