@@ -97,6 +97,13 @@ namespace Tests
 				wizard.Get<Button>("buttonFind").PerformClick();
 				Assert.Equal(valid, wizard.Text("textBoxInstrument"));
 				Assert.True(wizard.Click("Next"));
+				// A path to a file that no longer exists is refused on the file info page.
+				wizard.Click("Back");
+				wizard.Type("textBoxInstrument", Path.Combine(local, "deleted.exe"));
+				wizard.Click("Next");
+				wizard.Type("ipAddressControl1", "127.0.0.1");
+				wizard.Click("Next");
+				Assert.Equal("Invalid File: The file is not a valid instrument upgrade file", wizard.Dialogs.Last());
 			});
 		}
 

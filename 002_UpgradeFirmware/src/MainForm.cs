@@ -611,12 +611,13 @@ namespace UpgradeFirmware
 
         /// <summary>
         /// The file is accepted only if its version resource has one of the two exact company names
-        /// and the exact file description. A missing or empty path returns false.
+        /// and the exact file description. A missing or empty path, or a file that does not exist,
+        /// returns false.
         /// </summary>
         private bool ValidateFile( string path )
         {
             bool ret = false;
-            if( string.IsNullOrEmpty( path ) == false )
+            if( string.IsNullOrEmpty( path ) == false && File.Exists( path ) == true )
             {
                 FileVersionInfo fVersionInfo = FileVersionInfo.GetVersionInfo( path );
                 if( fVersionInfo != null )
