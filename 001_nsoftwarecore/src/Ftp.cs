@@ -143,14 +143,14 @@ namespace nsoftware.IPWorks
 			engine.ag();
 		}
 
-		private static core.j2cs.ipw61c17i Wrap(string value)
+		private static core.j2cs.JavaString Wrap(string value)
 		{
-			return value == null ? null : core.j2cs.ipw61c17i.a(value);
+			return value == null ? null : core.j2cs.JavaString.Wrap(value);
 		}
 
-		private static string Text(core.j2cs.ipw61c17i value)
+		private static string Text(core.j2cs.JavaString value)
 		{
-			return value == null ? null : core.j2cs.ipw61c17i.a(value);
+			return value == null ? null : core.j2cs.JavaString.Unwrap(value);
 		}
 
 		private void Raise(Delegate handler, Action call)
@@ -169,7 +169,7 @@ namespace nsoftware.IPWorks
 			}
 		}
 
-		void ipw61c17ad.b(int direction, core.j2cs.ipw61c17i line)
+		void ipw61c17ad.b(int direction, core.j2cs.JavaString line)
 		{
 			Raise(OnPITrail, () => OnPITrail(this, new FtpPITrailEventArgs { Message = Text(line) }));
 		}
@@ -179,7 +179,7 @@ namespace nsoftware.IPWorks
 			Raise(OnTransfer, () => OnTransfer(this, new FtpTransferEventArgs { BytesTransferred = total }));
 		}
 
-		void ipw61c17ad.a(core.j2cs.ipw61c17i line, core.j2cs.ipw61c17i name, bool isDir, long size, core.j2cs.ipw61c17i time)
+		void ipw61c17ad.a(core.j2cs.JavaString line, core.j2cs.JavaString name, bool isDir, long size, core.j2cs.JavaString time)
 		{
 			Raise(OnDirList, () => OnDirList(this, new FtpDirListEventArgs { FileName = Text(name) }));
 		}
@@ -193,11 +193,11 @@ namespace nsoftware.IPWorks
 		{
 		}
 
-		void ipw61c17ad.a(int code, core.j2cs.ipw61c17i text)
+		void ipw61c17ad.a(int code, core.j2cs.JavaString text)
 		{
 		}
 
-		void ipw61c17ad.a(core.j2cs.ipw61c17i text, int code, core.j2cs.ipw61c17i description)
+		void ipw61c17ad.a(core.j2cs.JavaString text, int code, core.j2cs.JavaString description)
 		{
 		}
 	}

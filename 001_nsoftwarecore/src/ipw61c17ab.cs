@@ -14,17 +14,17 @@ namespace nsoftware.core
 			this.name = name;
 			this.value = value;
 		}
-		public bool a(j2cs.ipw61c17i settingName)
+		public bool a(j2cs.JavaString settingName)
 		{
-			return string.Equals(name, j2cs.ipw61c17i.a(settingName), StringComparison.OrdinalIgnoreCase);
+			return string.Equals(name, j2cs.JavaString.Unwrap(settingName), StringComparison.OrdinalIgnoreCase);
 		}
 		public bool a()
 		{
 			return value == null;
 		}
-		public j2cs.ipw61c17i f()
+		public j2cs.JavaString f()
 		{
-			return j2cs.ipw61c17i.a(value);
+			return j2cs.JavaString.Wrap(value);
 		}
 		public bool d()
 		{

@@ -8,7 +8,7 @@ namespace nsoftware.core
 		/// <summary>
 		/// A protocol line: 0 sent, 1 received, 2 a client message.
 		/// </summary>
-		void b(int direction, j2cs.ipw61c17i line);
+		void b(int direction, j2cs.JavaString line);
 		/// <summary>
 		/// A transfer starts.
 		/// </summary>
@@ -21,14 +21,14 @@ namespace nsoftware.core
 		/// A transfer ends.
 		/// </summary>
 		void a();
-		void a(j2cs.ipw61c17i line, j2cs.ipw61c17i fileName, bool isDirectory, long fileSize, j2cs.ipw61c17i fileTime);
+		void a(j2cs.JavaString line, j2cs.JavaString fileName, bool isDirectory, long fileSize, j2cs.JavaString fileTime);
 		/// <summary>
 		/// An error code and text.
 		/// </summary>
-		void a(int code, j2cs.ipw61c17i text);
+		void a(int code, j2cs.JavaString text);
 		/// <summary>
 		/// A connection status change.
 		/// </summary>
-		void a(j2cs.ipw61c17i text, int code, j2cs.ipw61c17i description);
+		void a(j2cs.JavaString text, int code, j2cs.JavaString description);
 	}
 }

@@ -7,10 +7,10 @@ namespace nsoftware.core
 	internal class ipw61c17ah:ipw61c17i
 	{
 		private ipw61c17o lineBuffer = new ipw61c17o();
-		protected internal j2cs.ipw61c17i f = null;
-		protected internal j2cs.ipw61c17i g = j2cs.ipw61c17i.a("");
-		protected internal j2cs.ipw61c17i h = j2cs.ipw61c17i.a("");
-		private j2cs.ipw61c17g outputFile = null;
+		protected internal j2cs.JavaString f = null;
+		protected internal j2cs.JavaString g = j2cs.JavaString.Wrap("");
+		protected internal j2cs.JavaString h = j2cs.JavaString.Wrap("");
+		private j2cs.RandomAccessFile outputFile = null;
 		internal long l;
 		protected internal bool j = false;
 		protected internal int k = 0;
@@ -53,15 +53,15 @@ namespace nsoftware.core
 			this.ah(60);
 			base.f(true);
 		}
-		public j2cs.ipw61c17i @as()
+		public j2cs.JavaString @as()
 		{
 			return f;
 		}
-		public virtual j2cs.ipw61c17i at()
+		public virtual j2cs.JavaString at()
 		{
 			return g;
 		}
-		public virtual void s(j2cs.ipw61c17i fileName)
+		public virtual void s(j2cs.JavaString fileName)
 		{
 			lock (base.s)
 			{
@@ -72,34 +72,34 @@ namespace nsoftware.core
 		{
 			base.n();
 		}
-		internal void a(j2cs.ipw61c17i command, j2cs.ipw61c17i parameter)
+		internal void a(j2cs.JavaString command, j2cs.JavaString parameter)
 		{
 			if (command != null)
 			{
-				this.r(j2cs.ipw61c17i.a(command, parameter));
+				this.r(j2cs.JavaString.Concat(command, parameter));
 			}
 			// Always waits for a reply line, even when no command is sent.
 			this.d();
 		}
-		internal void r(j2cs.ipw61c17i line)
+		internal void r(j2cs.JavaString line)
 		{
-			this.a(line, (j2cs.ipw61c17j)null);
+			this.a(line, (j2cs.OutputStream)null);
 		}
-		internal void a(j2cs.ipw61c17i line, j2cs.ipw61c17j stream)
+		internal void a(j2cs.JavaString line, j2cs.OutputStream stream)
 		{
 			this.a(q.d(line), 1, stream);
 		}
-		internal void a(byte[] data, int mode, j2cs.ipw61c17j stream)
+		internal void a(byte[] data, int mode, j2cs.OutputStream stream)
 		{
 			this.a(data, 0, data.Length, mode, stream);
 		}
-		internal void a(byte[] data, int offset, int length, int mode, j2cs.ipw61c17j stream)
+		internal void a(byte[] data, int offset, int length, int mode, j2cs.OutputStream stream)
 		{
 			if (stream != null)
 			{
 				try
 				{
-					stream.a(data, offset, length);
+					stream.Write(data, offset, length);
 					// Mode 1 is line output; only raw data counts toward the transferred byte
 					// total.
 					if (mode != 1)
@@ -110,7 +110,7 @@ namespace nsoftware.core
 				catch (IOException ex)
 				{
 					// Stream write failures surface as error 304 with the IO message.
-					throw new ipw61c17b(304, j2cs.ipw61c17i.a(((Exception)ex).Message));
+					throw new ipw61c17b(304, j2cs.JavaString.Wrap(((Exception)ex).Message));
 				}
 			}
 			else
@@ -150,14 +150,14 @@ namespace nsoftware.core
 		{
 			try
 			{
-				this.outputFile = new j2cs.ipw61c17g(g, j2cs.ipw61c17i.a("w"));
+				this.outputFile = new j2cs.RandomAccessFile(g, j2cs.JavaString.Wrap("w"));
 				// Positions the output file at the resume offset before writing.
-				this.outputFile.b(position);
-				this.outputFile.a(position);
+				this.outputFile.Seek(position);
+				this.outputFile.SetLength(position);
 			}
 			catch (IOException)
 			{
-				throw new ipw61c17b(304, j2cs.ipw61c17i.a(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("Cannot open/write file \""), g), j2cs.ipw61c17i.a("\".")));
+				throw new ipw61c17b(304, j2cs.JavaString.Concat(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("Cannot open/write file \""), g), j2cs.JavaString.Wrap("\".")));
 			}
 		}
 		protected internal void a(byte[] data, byte[] suffix)
@@ -166,19 +166,19 @@ namespace nsoftware.core
 			{
 				try
 				{
-					outputFile.a(data);
+					outputFile.Write(data);
 					// A suffix is written only when non-empty, e.g. a line terminator after a text
 					// line.
 					if (suffix.Length > 0)
 					{
-						outputFile.a(suffix);
+						outputFile.Write(suffix);
 					}
 				}
 				catch (IOException)
 				{
 					// Closes the file before reporting, so a write error never leaves it open.
 					ar();
-					throw new ipw61c17b(304, j2cs.ipw61c17i.a(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("Cannot write file \""), g), j2cs.ipw61c17i.a("\".")));
+					throw new ipw61c17b(304, j2cs.JavaString.Concat(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("Cannot write file \""), g), j2cs.JavaString.Wrap("\".")));
 				}
 			}
 		}
@@ -186,17 +186,17 @@ namespace nsoftware.core
 		{
 			try
 			{
-				j2cs.ipw61c17g inputFile = new j2cs.ipw61c17g(g, j2cs.ipw61c17i.a("r"));
+				j2cs.RandomAccessFile inputFile = new j2cs.RandomAccessFile(g, j2cs.JavaString.Wrap("r"));
 				// Upload resumes from l, the byte count already sent.
-				inputFile.b(l);
-				this.a(inputFile, mode, (j2cs.ipw61c17b)null);
+				inputFile.Seek(l);
+				this.a(inputFile, mode, (j2cs.FileOutputStream)null);
 			}
 			catch (IOException)
 			{
-				throw new ipw61c17b(303, j2cs.ipw61c17i.a(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("Cannot open file \""), g), j2cs.ipw61c17i.a("\".")));
+				throw new ipw61c17b(303, j2cs.JavaString.Concat(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("Cannot open file \""), g), j2cs.JavaString.Wrap("\".")));
 			}
 		}
-		private void a(j2cs.ipw61c17g inputFile, int mode, j2cs.ipw61c17b stream)
+		private void a(j2cs.RandomAccessFile inputFile, int mode, j2cs.FileOutputStream stream)
 		{
 			// The checked cast throws on a negative buffer size instead of allocating a huge
 			// array.
@@ -208,18 +208,18 @@ namespace nsoftware.core
 					int count;
 					try
 					{
-						count = inputFile.b(buffer);
+						count = inputFile.Read(buffer);
 					}
 					catch (IOException ex)
 					{
-						throw new ipw61c17b(305, j2cs.ipw61c17i.a(((Exception)ex).Message));
+						throw new ipw61c17b(305, j2cs.JavaString.Wrap(((Exception)ex).Message));
 					}
 					// -1 marks end of file; the finally block still closes the input.
 					if (count == -1)
 					{
 						return;
 					}
-					this.a(buffer, 0, count, mode, (j2cs.ipw61c17j)stream);
+					this.a(buffer, 0, count, mode, (j2cs.OutputStream)stream);
 					lock (base.s)
 					{
 						// Lets pending socket events run between chunks.
@@ -231,7 +231,7 @@ namespace nsoftware.core
 			{
 				try
 				{
-					inputFile.a();
+					inputFile.Close();
 				}
 				catch (IOException)
 				{
@@ -244,7 +244,7 @@ namespace nsoftware.core
 			{
 				try
 				{
-					outputFile.a();
+					outputFile.Close();
 				}
 				catch (IOException)
 				{
@@ -364,7 +364,7 @@ namespace nsoftware.core
 				}
 			}
 			this.i(false);
-			j2cs.ipw61c17p.a(base.s);
+			j2cs.JavaObject.NotifyAll(base.s);
 		}
 		public override void aj(int count, byte[] data)
 		{
@@ -377,7 +377,7 @@ namespace nsoftware.core
 		}
 		public override void ak()
 		{
-			j2cs.ipw61c17p.a(base.s);
+			j2cs.JavaObject.NotifyAll(base.s);
 		}
 		public override void al(ipw61c17x error)
 		{
@@ -386,8 +386,8 @@ namespace nsoftware.core
 		{
 		}
 
-		protected internal static byte[] fn = ipw61c17e.a(j2cs.ipw61c17i.a(" "));
-		protected internal static byte[] fl = ipw61c17e.a(j2cs.ipw61c17i.a("-"));
+		protected internal static byte[] fn = ipw61c17e.a(j2cs.JavaString.Wrap(" "));
+		protected internal static byte[] fl = ipw61c17e.a(j2cs.JavaString.Wrap("-"));
 		protected internal static bool fm = true;
 		protected internal static bool fo = false;
 	}

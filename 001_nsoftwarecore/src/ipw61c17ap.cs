@@ -24,7 +24,7 @@ namespace nsoftware.core
 			owner = client;
 			try
 			{
-				this.z(j2cs.ipw61c17i.a("MustUseThreadPool=true"));
+				this.z(j2cs.JavaString.Wrap("MustUseThreadPool=true"));
 			}
 			catch (Exception)
 			{
@@ -90,7 +90,7 @@ namespace nsoftware.core
 			try
 			{
 				// An empty local file name means data goes to the owner instead of a file.
-				writeToFile = !(g.b() == 0);
+				writeToFile = !(g.Length() == 0);
 				if (writeToFile)
 				{
 					try
@@ -173,7 +173,7 @@ namespace nsoftware.core
 			}
 			case 2:
 			{
-				j2cs.ipw61c17i entry = q.f(data);
+				j2cs.JavaString entry = q.f(data);
 				owner.a(entry, entry, false, 0L, ipw61c17aq.d);
 				break;
 			}
@@ -182,62 +182,62 @@ namespace nsoftware.core
 				break;
 			}
 		}
-		internal void a(j2cs.ipw61c17i line)
+		internal void a(j2cs.JavaString line)
 		{
 			// Skips the "total" summary line of Unix listings.
-			if (line.g("total"))
+			if (line.StartsWith("total"))
 			{
 				return;
 			}
-			j2cs.ipw61c17i fileName = j2cs.ipw61c17i.a("");
-			j2cs.ipw61c17i fileTime = j2cs.ipw61c17i.a("");
+			j2cs.JavaString fileName = j2cs.JavaString.Wrap("");
+			j2cs.JavaString fileTime = j2cs.JavaString.Wrap("");
 			long fileSize = 0L;
 			bool isDir = false;
 			try
 			{
-				j2cs.ipw61c17d tokens = new j2cs.ipw61c17d(line);
+				j2cs.StringTokenizer tokens = new j2cs.StringTokenizer(line);
 				// A leading digit means a DOS style line: date, time, then size or <DIR>.
-				if (line.b(0) >= '0' && line.b(0) <= '9')
+				if (line.CharAt(0) >= '0' && line.CharAt(0) <= '9')
 				{
-					fileTime = j2cs.ipw61c17i.a(j2cs.ipw61c17i.a(tokens.c(), j2cs.ipw61c17i.a(" ")), tokens.c());
-					j2cs.ipw61c17i sizeField;
-					isDir = (sizeField = tokens.c()).e("<DIR>");
+					fileTime = j2cs.JavaString.Concat(j2cs.JavaString.Concat(tokens.NextToken(), j2cs.JavaString.Wrap(" ")), tokens.NextToken());
+					j2cs.JavaString sizeField;
+					isDir = (sizeField = tokens.NextToken()).EqualsIgnoreCase("<DIR>");
 					if (!isDir)
 					{
-						j2cs.ipw61c17c digits = new j2cs.ipw61c17c();
+						j2cs.JavaStringBuilder digits = new j2cs.JavaStringBuilder();
 						int index = 0;
-						int length = sizeField.b();
+						int length = sizeField.Length();
 						char ch;
 						while (index < length)
 						{
-							if ((ch = sizeField.b(index)) >= '0' && ch <= '9')
+							if ((ch = sizeField.CharAt(index)) >= '0' && ch <= '9')
 							{
-								digits.a(ch);
+								digits.Append(ch);
 							}
 							index++;
 						}
 						// Keeps digits only, so "1,234" parses as 1234; an empty result throws and
 						// is swallowed.
-						fileSize = long.Parse(j2cs.ipw61c17i.a(digits.a()));
+						fileSize = long.Parse(j2cs.JavaString.Unwrap(digits.ToJavaString()));
 					}
 				}
 				else
 				{
 					// Unix style: the first three fields are skipped; size is tried in the fourth,
 					// then the fifth field, to cope with an absent group column.
-					isDir = (line.b(0) == 'd');
-					tokens.c();
-					tokens.c();
-					tokens.c();
-					j2cs.ipw61c17i sizeField = tokens.c();
+					isDir = (line.CharAt(0) == 'd');
+					tokens.NextToken();
+					tokens.NextToken();
+					tokens.NextToken();
+					j2cs.JavaString sizeField = tokens.NextToken();
 					try
 					{
-						fileSize = long.Parse(j2cs.ipw61c17i.a(sizeField));
-						fileTime = tokens.c();
+						fileSize = long.Parse(j2cs.JavaString.Unwrap(sizeField));
+						fileTime = tokens.NextToken();
 						try
 						{
-							fileSize = long.Parse(j2cs.ipw61c17i.a(fileTime));
-							fileTime = tokens.c();
+							fileSize = long.Parse(j2cs.JavaString.Unwrap(fileTime));
+							fileTime = tokens.NextToken();
 						}
 						catch (Exception)
 						{
@@ -247,19 +247,19 @@ namespace nsoftware.core
 					{
 						try
 						{
-							fileSize = long.Parse(j2cs.ipw61c17i.a(tokens.c()));
+							fileSize = long.Parse(j2cs.JavaString.Unwrap(tokens.NextToken()));
 						}
 						catch (Exception)
 						{
 						}
-						fileTime = tokens.c();
+						fileTime = tokens.NextToken();
 					}
 					// The date is three fields, e.g. "Jan" "5" "12:30".
-					fileTime = j2cs.ipw61c17i.a(fileTime, j2cs.ipw61c17i.a(j2cs.ipw61c17i.a(" "), tokens.c()));
-					fileTime = j2cs.ipw61c17i.a(fileTime, j2cs.ipw61c17i.a(j2cs.ipw61c17i.a(" "), tokens.c()));
+					fileTime = j2cs.JavaString.Concat(fileTime, j2cs.JavaString.Concat(j2cs.JavaString.Wrap(" "), tokens.NextToken()));
+					fileTime = j2cs.JavaString.Concat(fileTime, j2cs.JavaString.Concat(j2cs.JavaString.Wrap(" "), tokens.NextToken()));
 				}
 				// The name is the rest of the line, so names with spaces stay whole.
-				fileName = j2cs.ipw61c17i.a(tokens.c(), tokens.e() ? tokens.a(j2cs.ipw61c17i.a("")) : ipw61c17aq.d);
+				fileName = j2cs.JavaString.Concat(tokens.NextToken(), tokens.HasMoreElements() ? tokens.NextToken(j2cs.JavaString.Wrap("")) : ipw61c17aq.d);
 			}
 			catch (Exception)
 			{

@@ -13,7 +13,7 @@ namespace nsoftware.core
 		// The line terminator received, and the one written after each line to a local file.
 		protected internal static byte[] k = { 13, 10 };
 		protected internal static byte[] n = Encoding.ASCII.GetBytes(Environment.NewLine);
-		protected internal static j2cs.ipw61c17i d = j2cs.ipw61c17i.a("");
-		protected internal static j2cs.ipw61c17i g = j2cs.ipw61c17i.a("\r\n");
+		protected internal static j2cs.JavaString d = j2cs.JavaString.Wrap("");
+		protected internal static j2cs.JavaString g = j2cs.JavaString.Wrap("\r\n");
 	}
 }

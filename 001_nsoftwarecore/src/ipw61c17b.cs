@@ -6,7 +6,7 @@ namespace nsoftware.core
 	/// </summary>
 	internal class ipw61c17b:ipw61c17x
 	{
-		internal ipw61c17b(int code, j2cs.ipw61c17i message):base(code, message)
+		internal ipw61c17b(int code, j2cs.JavaString message):base(code, message)
 		{
 		}
 	}

@@ -8,22 +8,22 @@ namespace nsoftware.core
 	internal static class ipw61c17e
 	{
 		private static readonly Encoding latin1 = Encoding.GetEncoding(28591);
-		public static j2cs.ipw61c17i a(byte[] data)
+		public static j2cs.JavaString a(byte[] data)
 		{
 			return a(data, 0, data.Length);
 		}
-		public static j2cs.ipw61c17i a(byte[] data, int offset, int length)
+		public static j2cs.JavaString a(byte[] data, int offset, int length)
 		{
-			return j2cs.ipw61c17i.a(latin1.GetString(data, offset, length));
+			return j2cs.JavaString.Wrap(latin1.GetString(data, offset, length));
 		}
-		public static byte[] a(j2cs.ipw61c17i text)
+		public static byte[] a(j2cs.JavaString text)
 		{
-			return latin1.GetBytes(j2cs.ipw61c17i.a(text));
+			return latin1.GetBytes(j2cs.JavaString.Unwrap(text));
 		}
 		/// <summary>
 		/// The local file name as given.
 		/// </summary>
-		public static j2cs.ipw61c17i c(j2cs.ipw61c17i fileName)
+		public static j2cs.JavaString c(j2cs.JavaString fileName)
 		{
 			return fileName;
 		}

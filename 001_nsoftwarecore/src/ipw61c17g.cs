@@ -17,7 +17,7 @@ namespace nsoftware.core
       g(12);
     }
 
-    public void l(j2cs.ipw61c17i fileName)
+    public void l(j2cs.JavaString fileName)
     {
       k(fileName);
       g(6);
@@ -53,19 +53,19 @@ namespace nsoftware.core
       g(2);
     }
 
-    public void o(j2cs.ipw61c17i directory)
+    public void o(j2cs.JavaString directory)
     {
       k(directory);
       g(10);
     }
 
-    public void h(j2cs.ipw61c17i directory)
+    public void h(j2cs.JavaString directory)
     {
       k(directory);
       g(11);
     }
 
-    public void i(j2cs.ipw61c17i newName)
+    public void i(j2cs.JavaString newName)
     {
       renameTarget = newName;
       g(7);
@@ -85,10 +85,10 @@ namespace nsoftware.core
     /// Handles four extra settings by name. Each returns the current value on a query and stores
     /// the given value otherwise. Other names go to the base class.
     /// </summary>
-    protected internal override j2cs.ipw61c17i am(ipw61c17ab setting)
+    protected internal override j2cs.JavaString am(ipw61c17ab setting)
     {
-      j2cs.ipw61c17i result;
-      if (setting.a(j2cs.ipw61c17i.a("PortRange")))
+      j2cs.JavaString result;
+      if (setting.a(j2cs.JavaString.Wrap("PortRange")))
       {
         if (!setting.a())
         {
@@ -97,14 +97,14 @@ namespace nsoftware.core
         }
         else
         {
-          result = j2cs.ipw61c17i.a(ipw61c17aq.d, r());
+          result = j2cs.JavaString.Concat(ipw61c17aq.d, r());
         }
       }
-      else if (setting.a(j2cs.ipw61c17i.a("ConnectDIFirst")))
+      else if (setting.a(j2cs.JavaString.Wrap("ConnectDIFirst")))
       {
         if (setting.a())
         {
-          result = j2cs.ipw61c17i.a(j2cs.ipw61c17i.a(ipw61c17aq.d) + GetConnectDataFirst());
+          result = j2cs.JavaString.Wrap(j2cs.JavaString.Unwrap(ipw61c17aq.d) + GetConnectDataFirst());
         }
         else
         {
@@ -112,7 +112,7 @@ namespace nsoftware.core
           result = ipw61c17aq.d;
         }
       }
-      else if (setting.a(j2cs.ipw61c17i.a("UseRemoteHostAddressForPassive")))
+      else if (setting.a(j2cs.JavaString.Wrap("UseRemoteHostAddressForPassive")))
       {
         if (!setting.a())
         {
@@ -121,10 +121,10 @@ namespace nsoftware.core
         }
         else
         {
-          result = j2cs.ipw61c17i.a(j2cs.ipw61c17i.a(ipw61c17aq.d) + useRemoteHostForPassive);
+          result = j2cs.JavaString.Wrap(j2cs.JavaString.Unwrap(ipw61c17aq.d) + useRemoteHostForPassive);
         }
       }
-      else if (setting.a(j2cs.ipw61c17i.a("UseEPSV")))
+      else if (setting.a(j2cs.JavaString.Wrap("UseEPSV")))
       {
         if (!setting.a())
         {
@@ -133,7 +133,7 @@ namespace nsoftware.core
         }
         else
         {
-          result = j2cs.ipw61c17i.a(j2cs.ipw61c17i.a(ipw61c17aq.d) + useEpsv);
+          result = j2cs.JavaString.Wrap(j2cs.JavaString.Unwrap(ipw61c17aq.d) + useEpsv);
         }
       }
       else
@@ -213,7 +213,7 @@ namespace nsoftware.core
     /// command plus line terminator is written first. A 1xx, 2xx or 3xx final reply returns with
     /// the text left in base.f. A 4xx, 5xx or malformed reply throws error 141.
     /// </summary>
-    private void SendCommand(j2cs.ipw61c17i command, bool readOnly)
+    private void SendCommand(j2cs.JavaString command, bool readOnly)
     {
       if (command != null)
       {
@@ -232,33 +232,33 @@ namespace nsoftware.core
         a(command, ipw61c17aq.g);
       }
       bool protocolError = false;
-      j2cs.ipw61c17i multiLineCode = j2cs.ipw61c17i.a("");
+      j2cs.JavaString multiLineCode = j2cs.JavaString.Wrap("");
       for (; ; )
       {
         a(1, base.f);
         if (currentOperation == 1)
         {
-          a(2, j2cs.ipw61c17i.a(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("Ignoring reply \""), base.f), j2cs.ipw61c17i.a("\" due to client abort request.")));
+          a(2, j2cs.JavaString.Concat(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("Ignoring reply \""), base.f), j2cs.JavaString.Wrap("\" due to client abort request.")));
         }
         // A multi-line reply ends on the first line that starts with the same code as its opening
         // line. For example, a reply opened with "211-" runs until a line starting with "211".
         // Once that line is seen, the code is cleared and the line is judged as a single-line
         // reply.
-        if (multiLineCode.b() > 0 && base.f.g(j2cs.ipw61c17i.a(multiLineCode)))
+        if (multiLineCode.Length() > 0 && base.f.StartsWith(j2cs.JavaString.Unwrap(multiLineCode)))
         {
           multiLineCode = ipw61c17aq.d;
         }
-        if (multiLineCode.b() == 0)
+        if (multiLineCode.Length() == 0)
         {
           // Any line shorter than four characters cannot hold a code plus separator, so it counts
           // as a protocol error.
-          if (base.f.b() < 4)
+          if (base.f.Length() < 4)
           {
             protocolError = true;
           }
-          else if (base.f.b(3) != '-')
+          else if (base.f.CharAt(3) != '-')
           {
-            char replyClass = base.f.b(0);
+            char replyClass = base.f.CharAt(0);
             if (replyClass == '1' || replyClass == '2' || replyClass == '3')
             {
               return;
@@ -271,8 +271,8 @@ namespace nsoftware.core
             {
               // Only the parse result matters here. A non-numeric code before '-' is a protocol
               // error rather than the start of a multi-line reply.
-              Int32.Parse(base.f.a(0, 3));
-              multiLineCode = j2cs.ipw61c17i.a(base.f.a(0, 3));
+              Int32.Parse(base.f.Substring(0, 3));
+              multiLineCode = j2cs.JavaString.Wrap(base.f.Substring(0, 3));
             }
             catch (FormatException)
             {
@@ -282,46 +282,46 @@ namespace nsoftware.core
         }
         if (protocolError)
         {
-          throw new ipw61c17ak(141, j2cs.ipw61c17i.a(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("FTP protocol error. "), base.f), j2cs.ipw61c17i.a(".")));
+          throw new ipw61c17ak(141, j2cs.JavaString.Concat(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("FTP protocol error. "), base.f), j2cs.JavaString.Wrap(".")));
         }
         d();
       }
     }
 
-    public void n(j2cs.ipw61c17i value)
+    public void n(j2cs.JavaString value)
     {
       user = value != null ? value : ipw61c17aq.d;
     }
 
-    public j2cs.ipw61c17i o()
+    public j2cs.JavaString o()
     {
-      j2cs.ipw61c17i result = user;
+      j2cs.JavaString result = user;
       return result;
     }
 
-    public void p(j2cs.ipw61c17i value)
+    public void p(j2cs.JavaString value)
     {
       password = value != null ? value : ipw61c17aq.d;
     }
 
-    public j2cs.ipw61c17i ah()
+    public j2cs.JavaString ah()
     {
-      j2cs.ipw61c17i result = password;
+      j2cs.JavaString result = password;
       return result;
     }
 
-    public void f(j2cs.ipw61c17i value)
+    public void f(j2cs.JavaString value)
     {
       account = value != null ? value : ipw61c17aq.d;
     }
 
-    public j2cs.ipw61c17i ac()
+    public j2cs.JavaString ac()
     {
-      j2cs.ipw61c17i result = account;
+      j2cs.JavaString result = account;
       return result;
     }
 
-    public void m(j2cs.ipw61c17i value)
+    public void m(j2cs.JavaString value)
     {
       lock (((ipw61c17aq)this).s)
       {
@@ -333,10 +333,10 @@ namespace nsoftware.core
       }
     }
 
-    public j2cs.ipw61c17i aj()
+    public j2cs.JavaString aj()
     {
       int start, end;
-      j2cs.ipw61c17i result;
+      j2cs.JavaString result;
       lock (((ipw61c17aq)this).s)
       {
         if (a2())
@@ -346,13 +346,13 @@ namespace nsoftware.core
             Execute(17);
             // Takes the path between the first pair of double quotes in the PWD reply. Any failure
             // leaves the path empty.
-            start = base.f.f("\"") + 1;
-            end = base.f.a("\"", start);
-            remotePath = j2cs.ipw61c17i.a(base.f.a(start, end));
+            start = base.f.IndexOf("\"") + 1;
+            end = base.f.IndexOf("\"", start);
+            remotePath = j2cs.JavaString.Wrap(base.f.Substring(start, end));
           }
           catch (Exception)
           {
-            remotePath = j2cs.ipw61c17i.a("");
+            remotePath = j2cs.JavaString.Wrap("");
           }
         }
         result = remotePath;
@@ -360,36 +360,36 @@ namespace nsoftware.core
       return result;
     }
 
-    public void k(j2cs.ipw61c17i value)
+    public void k(j2cs.JavaString value)
     {
       remoteFile = value != null ? value : ipw61c17aq.d;
     }
 
-    public j2cs.ipw61c17i l()
+    public j2cs.JavaString l()
     {
-      j2cs.ipw61c17i result = remoteFile;
+      j2cs.JavaString result = remoteFile;
       return result;
     }
 
-    private j2cs.ipw61c17i FormatModificationTime(j2cs.ipw61c17i timestamp)
+    private j2cs.JavaString FormatModificationTime(j2cs.JavaString timestamp)
     {
       // Expects an MDTM value in the form YYYYMMDDhhmmss. A DateTime built this way has an
       // unspecified kind, which ToLocalTime treats as UTC. Any parse failure in u() yields an
       // empty result.
-      DateTime time = new DateTime(Int32.Parse(timestamp.a(0, 4)), Int32.Parse(timestamp.a(4, 6)), Int32.Parse(timestamp.a(6, 8)), Int32.Parse(timestamp.a(8, 10)), Int32.Parse(timestamp.a(10, 12)), Int32.Parse(timestamp.a(12, 14)));
-      j2cs.ipw61c17i result = j2cs.ipw61c17i.a(time.ToLocalTime().ToString());
+      DateTime time = new DateTime(Int32.Parse(timestamp.Substring(0, 4)), Int32.Parse(timestamp.Substring(4, 6)), Int32.Parse(timestamp.Substring(6, 8)), Int32.Parse(timestamp.Substring(8, 10)), Int32.Parse(timestamp.Substring(10, 12)), Int32.Parse(timestamp.Substring(12, 14)));
+      j2cs.JavaString result = j2cs.JavaString.Wrap(time.ToLocalTime().ToString());
       return result;
     }
 
-    public j2cs.ipw61c17i u()
+    public j2cs.JavaString u()
     {
-      j2cs.ipw61c17i result;
+      j2cs.JavaString result;
       lock (((ipw61c17aq)this).s)
       {
         try
         {
           Execute(19);
-          result = FormatModificationTime(j2cs.ipw61c17i.a(base.f.a(4)));
+          result = FormatModificationTime(j2cs.JavaString.Wrap(base.f.Substring(4)));
         }
         catch (Exception)
         {
@@ -409,7 +409,7 @@ namespace nsoftware.core
           Execute(20);
           // The SIZE value after the code is parsed as an int. Any failure, including a size too
           // large for int, gives 0.
-          result = Int32.Parse(base.f.a(4));
+          result = Int32.Parse(base.f.Substring(4));
         }
         catch (Exception)
         {
@@ -457,52 +457,52 @@ namespace nsoftware.core
       return result;
     }
 
-    public j2cs.ipw61c17i t()
+    public j2cs.JavaString t()
     {
-      j2cs.ipw61c17i result = startByte;
+      j2cs.JavaString result = startByte;
       return result;
     }
 
-    public void j(j2cs.ipw61c17i value)
+    public void j(j2cs.JavaString value)
     {
       // Null or empty becomes "0", which means no REST is sent.
-      startByte = value == null || value.b() == 0 ? j2cs.ipw61c17i.a("0") : value;
+      startByte = value == null || value.Length() == 0 ? j2cs.JavaString.Wrap("0") : value;
     }
 
-    public j2cs.ipw61c17i r()
+    public j2cs.JavaString r()
     {
-      j2cs.ipw61c17i result = portRange;
+      j2cs.JavaString result = portRange;
       return result;
     }
 
-    public void q(j2cs.ipw61c17i value)
+    public void q(j2cs.JavaString value)
     {
       portRange = value == null ? ipw61c17aq.d : value;
     }
 
-    private void OpenPassiveDataConnection(j2cs.ipw61c17i command)
+    private void OpenPassiveDataConnection(j2cs.JavaString command)
     {
-      SendCommand(j2cs.ipw61c17i.a(useEpsv ? "EPSV" : "PASV"), false);
-      j2cs.ipw61c17i host;
+      SendCommand(j2cs.JavaString.Wrap(useEpsv ? "EPSV" : "PASV"), false);
+      j2cs.JavaString host;
       int port;
       int start = 4;
-      int end = base.f.b() - 1;
-      while (!char.IsDigit(base.f.b(start)))
+      int end = base.f.Length() - 1;
+      while (!char.IsDigit(base.f.CharAt(start)))
       {
         start++;
-        if (start >= base.f.b())
+        if (start >= base.f.Length())
         {
           break;
         }
       }
       // Walking back from the end trims trailing text such as ")." so the last digit is the end.
       // If no digit is found after the first one, the reply is rejected.
-      while (!char.IsDigit(base.f.b(end)))
+      while (!char.IsDigit(base.f.CharAt(end)))
       {
         end--;
         if (end <= start)
         {
-          throw new ipw61c17ak(141, j2cs.ipw61c17i.a("PASV reply does not contain host or port."));
+          throw new ipw61c17ak(141, j2cs.JavaString.Wrap("PASV reply does not contain host or port."));
         }
       }
       end++;
@@ -511,7 +511,7 @@ namespace nsoftware.core
         host = a5();
         try
         {
-          port = Int32.Parse(base.f.a(start, end));
+          port = Int32.Parse(base.f.Substring(start, end));
         }
         catch (FormatException)
         {
@@ -520,25 +520,25 @@ namespace nsoftware.core
       }
       else
       {
-        j2cs.ipw61c17i hostAndPort = j2cs.ipw61c17i.a(base.f.a(start, end));
-        j2cs.ipw61c17d tokens = new j2cs.ipw61c17d(hostAndPort, j2cs.ipw61c17i.a(","));
-        if (tokens.d() < 6)
+        j2cs.JavaString hostAndPort = j2cs.JavaString.Wrap(base.f.Substring(start, end));
+        j2cs.StringTokenizer tokens = new j2cs.StringTokenizer(hostAndPort, j2cs.JavaString.Wrap(","));
+        if (tokens.CountTokens() < 6)
         {
           throw new ipw61c17ak(141);
         }
-        j2cs.ipw61c17c address = new j2cs.ipw61c17c();
+        j2cs.JavaStringBuilder address = new j2cs.JavaStringBuilder();
         for (int i = 0; i < 3; i++)
         {
-          address.a(j2cs.ipw61c17i.a(tokens.c())).a(".");
+          address.Append(j2cs.JavaString.Unwrap(tokens.NextToken())).Append(".");
         }
-        address.a(j2cs.ipw61c17i.a(tokens.c()));
+        address.Append(j2cs.JavaString.Unwrap(tokens.NextToken()));
         // With UseRemoteHostAddressForPassive, the address the server advertises is ignored in
         // favor of the control host. The octets are still consumed so that the two port tokens
         // come next.
-        host = useRemoteHostForPassive ? a5() : address.a();
+        host = useRemoteHostForPassive ? a5() : address.ToJavaString();
         try
         {
-          port = Int32.Parse(j2cs.ipw61c17i.a(tokens.c())) * 256 + Int32.Parse(j2cs.ipw61c17i.a(tokens.c()));
+          port = Int32.Parse(j2cs.JavaString.Unwrap(tokens.NextToken())) * 256 + Int32.Parse(j2cs.JavaString.Unwrap(tokens.NextToken()));
         }
         catch (FormatException)
         {
@@ -565,15 +565,15 @@ namespace nsoftware.core
       {
         if (currentOperation == 5 || currentOperation == 4)
         {
-          if (!startByte.c("0"))
+          if (!startByte.Equals("0"))
           {
-            SendCommand(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("REST "), startByte), false);
+            SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("REST "), startByte), false);
             // The REST reply is cleared so the later loop and the finally block read the reply to
             // the transfer command itself.
             base.f = null;
           }
         }
-        r(j2cs.ipw61c17i.a(command, ipw61c17aq.g));
+        r(j2cs.JavaString.Concat(command, ipw61c17aq.g));
         a(0, command);
       }
       try
@@ -585,13 +585,13 @@ namespace nsoftware.core
         {
           if (currentOperation == 5 || currentOperation == 4)
           {
-            if (!startByte.c("0"))
+            if (!startByte.Equals("0"))
             {
-              SendCommand(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("REST "), startByte), false);
+              SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("REST "), startByte), false);
               base.f = null;
             }
           }
-          r(j2cs.ipw61c17i.a(command, ipw61c17aq.g));
+          r(j2cs.JavaString.Concat(command, ipw61c17aq.g));
           a(0, command);
         }
         // Pumps events until the data connection reports d. Meanwhile it polls the control channel
@@ -621,19 +621,19 @@ namespace nsoftware.core
     /// address octets followed by the two port bytes, and accepts one connection. For port 5001, it
     /// sends ",19,137" after the octets (5001/256 = 19, 5001%256 = 137).
     /// </summary>
-    private void OpenActiveDataConnection(j2cs.ipw61c17i command)
+    private void OpenActiveDataConnection(j2cs.JavaString command)
     {
-      j2cs.ipw61c17s listener = null;
+      j2cs.ServerSocket listener = null;
       try
       {
-        System.Net.IPAddress localAddress = j2cs.ipw61c17q.b(ax());
+        System.Net.IPAddress localAddress = j2cs.InetAddress.GetByName(ax());
         // With no usable PortRange, CountPorts is 0 and NextPort returns 0, so one listen attempt
         // is made with that port. Otherwise each port in the range is tried once in turn, starting
         // after the last port used. Ports that fail to bind are skipped.
         if (CountPorts(portRange) == 0)
         {
           lastPort = NextPort(portRange, lastPort);
-          listener = new j2cs.ipw61c17s(lastPort, 50, localAddress);
+          listener = new j2cs.ServerSocket(lastPort, 50, localAddress);
         }
         else
         {
@@ -646,7 +646,7 @@ namespace nsoftware.core
             lastPort = NextPort(portRange, lastPort);
             try
             {
-              listener = new j2cs.ipw61c17s(lastPort, 50, localAddress);
+              listener = new j2cs.ServerSocket(lastPort, 50, localAddress);
             }
             catch (Exception)
             {
@@ -654,38 +654,38 @@ namespace nsoftware.core
           }
           if (listener == null)
           {
-            throw new ipw61c17ak(147, j2cs.ipw61c17i.a("Port Range contains no valid unused ports."));
+            throw new ipw61c17ak(147, j2cs.JavaString.Wrap("Port Range contains no valid unused ports."));
           }
         }
-        listener.a(100);
-        j2cs.ipw61c17d octets = new j2cs.ipw61c17d(j2cs.ipw61c17i.a(localAddress.ToString()), j2cs.ipw61c17i.a("."));
-        j2cs.ipw61c17c portArgument = new j2cs.ipw61c17c();
-        while (octets.e())
+        listener.SetSoTimeout(100);
+        j2cs.StringTokenizer octets = new j2cs.StringTokenizer(j2cs.JavaString.Wrap(localAddress.ToString()), j2cs.JavaString.Wrap("."));
+        j2cs.JavaStringBuilder portArgument = new j2cs.JavaStringBuilder();
+        while (octets.HasMoreElements())
         {
-          portArgument.a(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a(octets.c(), j2cs.ipw61c17i.a(","))));
+          portArgument.Append(j2cs.JavaString.Unwrap(j2cs.JavaString.Concat(octets.NextToken(), j2cs.JavaString.Wrap(","))));
         }
-        int listenPort = listener.b();
-        portArgument.a((object)(listenPort / 256)).a(",").a((object)(listenPort % 256));
-        SendCommand(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("PORT "), portArgument.a()), false);
+        int listenPort = listener.GetLocalPort();
+        portArgument.Append((object)(listenPort / 256)).Append(",").Append((object)(listenPort % 256));
+        SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("PORT "), portArgument.ToJavaString()), false);
         if (currentOperation == 5 || currentOperation == 4)
         {
-          if (!startByte.c("0"))
+          if (!startByte.Equals("0"))
           {
-            SendCommand(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("REST "), startByte), false);
+            SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("REST "), startByte), false);
             base.f = null;
           }
         }
-        r(j2cs.ipw61c17i.a(command, ipw61c17aq.g));
+        r(j2cs.JavaString.Concat(command, ipw61c17aq.g));
         a(0, command);
         base.f = null;
-        // Accepts until a connection arrives, the session drops, or cg is set. A j2cs.ipw61c17m
+        // Accepts until a connection arrives, the session drops, or cg is set. A j2cs.SocketTimeoutException
         // from the accept causes events to be pumped and the control channel to be polled before
         // it tries again.
         while (a2() && cg == null)
         {
           try
           {
-            System.Net.Sockets.Socket socket = listener.c();
+            System.Net.Sockets.Socket socket = listener.Accept();
             dataConnection = new ipw61c17ap(this, socket, ((ipw61c17aq)this).s);
             ((ipw61c17ag)dataConnection).d = ((ipw61c17ag)this).d;
             dataConnection.ci = ci;
@@ -693,7 +693,7 @@ namespace nsoftware.core
             dataConnection.aq();
             break;
           }
-          catch (j2cs.ipw61c17m)
+          catch (j2cs.SocketTimeoutException)
           {
             lock (((ipw61c17aq)this).s)
             {
@@ -716,7 +716,7 @@ namespace nsoftware.core
       }
       catch (Exception otherError)
       {
-        throw new ipw61c17ak(700, j2cs.ipw61c17i.a(otherError.Message));
+        throw new ipw61c17ak(700, j2cs.JavaString.Wrap(otherError.Message));
       }
       finally
       {
@@ -726,7 +726,7 @@ namespace nsoftware.core
         {
           try
           {
-            listener.a();
+            listener.Close();
           }
           catch (IOException)
           {
@@ -735,7 +735,7 @@ namespace nsoftware.core
       }
     }
 
-    private void OpenDataConnection(j2cs.ipw61c17i command)
+    private void OpenDataConnection(j2cs.JavaString command)
     {
       if (passive)
       {
@@ -753,21 +753,21 @@ namespace nsoftware.core
     /// </summary>
     private void Download()
     {
-      if (!overwrite && base.g.b() > 0 && (new j2cs.ipw61c17t(j2cs.ipw61c17i.a(base.g))).b())
+      if (!overwrite && base.g.Length() > 0 && (new j2cs.FilePath(j2cs.JavaString.Unwrap(base.g))).Exists())
       {
         throw new ipw61c17ak(144);
       }
-      if (remoteFile.b() == 0)
+      if (remoteFile.Length() == 0)
       {
         throw new ipw61c17ak(146);
       }
-      OpenDataConnection(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("RETR "), remoteFile));
+      OpenDataConnection(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("RETR "), remoteFile));
       dataConnection.g = base.g;
       try
       {
         // A start byte that does not parse as an int is ignored, and the transfer offset keeps its
         // default.
-        dataConnection.fr = Int32.Parse(j2cs.ipw61c17i.a(startByte));
+        dataConnection.fr = Int32.Parse(j2cs.JavaString.Unwrap(startByte));
       }
       catch (Exception)
       {
@@ -791,32 +791,32 @@ namespace nsoftware.core
 
     private void Upload(int operation)
     {
-      j2cs.ipw61c17i command = null;
+      j2cs.JavaString command = null;
       // STOU takes no file name, so it is the only upload allowed with an empty remote file.
       if (operation == 13)
       {
-        command = j2cs.ipw61c17i.a("STOU");
+        command = j2cs.JavaString.Wrap("STOU");
       }
       else
       {
-        if (remoteFile.b() == 0)
+        if (remoteFile.Length() == 0)
         {
           throw new ipw61c17ak(146);
         }
         if (operation == 5)
         {
-          command = j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("STOR "), remoteFile);
+          command = j2cs.JavaString.Concat(j2cs.JavaString.Wrap("STOR "), remoteFile);
         }
         else if (operation == 12)
         {
-          command = j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("APPE "), remoteFile);
+          command = j2cs.JavaString.Concat(j2cs.JavaString.Wrap("APPE "), remoteFile);
         }
       }
       OpenDataConnection(command);
       dataConnection.g = base.g;
       try
       {
-        dataConnection.l = Int32.Parse(j2cs.ipw61c17i.a(startByte));
+        dataConnection.l = Int32.Parse(j2cs.JavaString.Unwrap(startByte));
       }
       catch (Exception)
       {
@@ -866,11 +866,11 @@ namespace nsoftware.core
         switch (operation)
         {
           case 8:
-            OpenDataConnection(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("NLST"), remoteFile.b() > 0 ? j2cs.ipw61c17i.a(j2cs.ipw61c17i.a(" "), remoteFile) : ipw61c17aq.d));
+            OpenDataConnection(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("NLST"), remoteFile.Length() > 0 ? j2cs.JavaString.Concat(j2cs.JavaString.Wrap(" "), remoteFile) : ipw61c17aq.d));
             dataConnection.a(2);
             break;
           case 9:
-            OpenDataConnection(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("LIST"), remoteFile.b() > 0 ? j2cs.ipw61c17i.a(j2cs.ipw61c17i.a(" "), remoteFile) : ipw61c17aq.d));
+            OpenDataConnection(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("LIST"), remoteFile.Length() > 0 ? j2cs.JavaString.Concat(j2cs.JavaString.Wrap(" "), remoteFile) : ipw61c17aq.d));
             dataConnection.a(3);
             break;
         }
@@ -880,7 +880,7 @@ namespace nsoftware.core
         // A reply already starting with 4 or 5 was final, so reading again would block. Otherwise
         // the transfer's completion reply is read. The binary type is restored even after a
         // failure.
-        if (base.f == null || (!base.f.g("4") && !base.f.g("5")))
+        if (base.f == null || (!base.f.StartsWith("4") && !base.f.StartsWith("5")))
         {
           SendCommand(null, false);
         }
@@ -899,21 +899,21 @@ namespace nsoftware.core
     {
       if (!a2())
       {
-        a(2, j2cs.ipw61c17i.a("Connecting to FTP server."));
+        a(2, j2cs.JavaString.Wrap("Connecting to FTP server."));
         aq();
         SendCommand(null, false);
       }
-      if (user.b() > 0)
+      if (user.Length() > 0)
       {
-        SendCommand(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("USER "), user), false);
+        SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("USER "), user), false);
       }
-      if (password.b() > 0)
+      if (password.Length() > 0)
       {
-        SendCommand(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("PASS "), password), false);
+        SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("PASS "), password), false);
       }
-      if (account.b() > 0)
+      if (account.Length() > 0)
       {
-        SendCommand(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("ACCT "), account), false);
+        SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("ACCT "), account), false);
       }
       h(ga);
     }
@@ -936,8 +936,8 @@ namespace nsoftware.core
           // A failing QUIT is ignored. The connection is always dropped afterwards.
           try
           {
-            a(2, j2cs.ipw61c17i.a("Forcing disconnection from FTP server."));
-            SendCommand(j2cs.ipw61c17i.a("QUIT"), false);
+            a(2, j2cs.JavaString.Wrap("Forcing disconnection from FTP server."));
+            SendCommand(j2cs.JavaString.Wrap("QUIT"), false);
           }
           catch (ipw61c17x)
           {
@@ -973,7 +973,7 @@ namespace nsoftware.core
       }
     }
 
-    public void g(j2cs.ipw61c17i command)
+    public void g(j2cs.JavaString command)
     {
       rawCommand = command != null ? command : ipw61c17aq.d;
       Execute(18);
@@ -1076,47 +1076,47 @@ namespace nsoftware.core
                 Upload(operation);
                 break;
               case 6:
-                SendCommand(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("DELE "), remoteFile), false);
+                SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("DELE "), remoteFile), false);
                 break;
               case 7:
-                SendCommand(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("RNFR "), remoteFile), false);
-                SendCommand(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("RNTO "), renameTarget), false);
+                SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("RNFR "), remoteFile), false);
+                SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("RNTO "), renameTarget), false);
                 break;
               case 8:
               case 9:
                 ListDirectory(operation);
                 break;
               case 10:
-                SendCommand(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("MKD "), remoteFile), false);
+                SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("MKD "), remoteFile), false);
                 break;
               case 11:
-                SendCommand(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("RMD "), remoteFile), false);
+                SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("RMD "), remoteFile), false);
                 break;
               case 14:
-                SendCommand(j2cs.ipw61c17i.a("TYPE A"), false);
+                SendCommand(j2cs.JavaString.Wrap("TYPE A"), false);
                 break;
               case 15:
-                SendCommand(j2cs.ipw61c17i.a("TYPE I"), false);
+                SendCommand(j2cs.JavaString.Wrap("TYPE I"), false);
                 break;
               case 16:
                 // The exact path ".." becomes CDUP instead of CWD.
-                if (remotePath.c(".."))
+                if (remotePath.Equals(".."))
                 {
-                  SendCommand(j2cs.ipw61c17i.a("CDUP"), false);
+                  SendCommand(j2cs.JavaString.Wrap("CDUP"), false);
                 }
                 else
                 {
-                  SendCommand(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("CWD "), remotePath), false);
+                  SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("CWD "), remotePath), false);
                 }
                 break;
               case 17:
-                SendCommand(j2cs.ipw61c17i.a("PWD"), false);
+                SendCommand(j2cs.JavaString.Wrap("PWD"), false);
                 break;
               case 19:
-                SendCommand(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("MDTM "), remoteFile), false);
+                SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("MDTM "), remoteFile), false);
                 break;
               case 20:
-                SendCommand(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("SIZE "), remoteFile), false);
+                SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("SIZE "), remoteFile), false);
                 break;
               case 18:
                 SendCommand(rawCommand, false);
@@ -1185,37 +1185,37 @@ namespace nsoftware.core
     /// n..65535 and "a-b" means a..b. For example, "1000-1002,2000" counts 3 + 1 = 4. Entries that
     /// do not parse are skipped.
     /// </summary>
-    private static int CountPorts(j2cs.ipw61c17i ranges)
+    private static int CountPorts(j2cs.JavaString ranges)
     {
-      j2cs.ipw61c17d tokens = new j2cs.ipw61c17d(ranges, j2cs.ipw61c17i.a(","));
+      j2cs.StringTokenizer tokens = new j2cs.StringTokenizer(ranges, j2cs.JavaString.Wrap(","));
       int count = 0;
-      j2cs.ipw61c17i range;
+      j2cs.JavaString range;
       int low, high, dash;
-      while (tokens.a())
+      while (tokens.HasMoreTokens())
       {
-        range = tokens.c().a();
+        range = tokens.NextToken().Trim();
         low = 0;
         high = 0;
-        dash = range.a('-');
+        dash = range.IndexOf('-');
         try
         {
           if (dash == -1)
           {
-            low = high = Int32.Parse(j2cs.ipw61c17i.a(range));
+            low = high = Int32.Parse(j2cs.JavaString.Unwrap(range));
           }
           else if (dash == 0)
           {
             low = 1;
-            high = Int32.Parse(range.a(1));
+            high = Int32.Parse(range.Substring(1));
           }
-          else if (dash < range.b() - 1)
+          else if (dash < range.Length() - 1)
           {
-            low = Int32.Parse(range.a(0, dash));
-            high = Int32.Parse(range.a(dash + 1));
+            low = Int32.Parse(range.Substring(0, dash));
+            high = Int32.Parse(range.Substring(dash + 1));
           }
           else
           {
-            low = Int32.Parse(range.a(0, dash));
+            low = Int32.Parse(range.Substring(0, dash));
             high = 65535;
           }
         }
@@ -1234,38 +1234,38 @@ namespace nsoftware.core
     /// overall, or returns 0 for an empty list. For "1000-1002": 0 gives 1000, 1000 gives 1001, and
     /// 1002 wraps to 1000.
     /// </summary>
-    private static int NextPort(j2cs.ipw61c17i ranges, int current)
+    private static int NextPort(j2cs.JavaString ranges, int current)
     {
-      j2cs.ipw61c17d tokens = new j2cs.ipw61c17d(ranges, j2cs.ipw61c17i.a(","));
+      j2cs.StringTokenizer tokens = new j2cs.StringTokenizer(ranges, j2cs.JavaString.Wrap(","));
       int nextLow = 65536;
       int lowest = 65536;
-      j2cs.ipw61c17i range;
+      j2cs.JavaString range;
       int low, high, dash, result;
-      while (tokens.a())
+      while (tokens.HasMoreTokens())
       {
-        range = tokens.c().a();
+        range = tokens.NextToken().Trim();
         low = 0;
         high = 0;
-        dash = range.a('-');
+        dash = range.IndexOf('-');
         try
         {
           if (dash == -1)
           {
-            low = high = Int32.Parse(j2cs.ipw61c17i.a(range));
+            low = high = Int32.Parse(j2cs.JavaString.Unwrap(range));
           }
           else if (dash == 0)
           {
             low = 1;
-            high = Int32.Parse(range.a(1));
+            high = Int32.Parse(range.Substring(1));
           }
-          else if (dash < range.b() - 1)
+          else if (dash < range.Length() - 1)
           {
-            low = Int32.Parse(range.a(0, dash));
-            high = Int32.Parse(range.a(dash + 1));
+            low = Int32.Parse(range.Substring(0, dash));
+            high = Int32.Parse(range.Substring(dash + 1));
           }
           else
           {
-            low = Int32.Parse(range.a(0, dash));
+            low = Int32.Parse(range.Substring(0, dash));
             high = 65535;
           }
         }
@@ -1292,7 +1292,7 @@ namespace nsoftware.core
       result = nextLow < 65536 ? nextLow : lowest < 65536 ? lowest : 0;
       return result;
     }
-    public override void e(j2cs.ipw61c17i text, int code, j2cs.ipw61c17i description, j2cs.ipw61c17i extra)
+    public override void e(j2cs.JavaString text, int code, j2cs.JavaString description, j2cs.JavaString extra)
     {
       if (events != null)
       {
@@ -1300,7 +1300,7 @@ namespace nsoftware.core
       }
     }
 
-    public virtual void a(int direction, j2cs.ipw61c17i message)
+    public virtual void a(int direction, j2cs.JavaString message)
     {
       lock (((ipw61c17aq)this).s)
       {
@@ -1342,7 +1342,7 @@ namespace nsoftware.core
       }
     }
 
-    public virtual void a(j2cs.ipw61c17i entry, j2cs.ipw61c17i fileName, bool isDirectory, long fileSize, j2cs.ipw61c17i fileTime)
+    public virtual void a(j2cs.JavaString entry, j2cs.JavaString fileName, bool isDirectory, long fileSize, j2cs.JavaString fileTime)
     {
       if (cg == null && events != null)
       {
@@ -1360,7 +1360,7 @@ namespace nsoftware.core
         }
         else
         {
-          events.a(0, j2cs.ipw61c17i.a("OK"));
+          events.a(0, j2cs.JavaString.Wrap("OK"));
         }
       }
     }
@@ -1368,10 +1368,10 @@ namespace nsoftware.core
     public ipw61c17g(object owner, object context)
         : base(owner, context)
     {
-      rawCommand = j2cs.ipw61c17i.a("");
+      rawCommand = j2cs.JavaString.Wrap("");
       currentOperation = 0;
       ga = 0;
-      startByte = j2cs.ipw61c17i.a("0");
+      startByte = j2cs.JavaString.Wrap("0");
       passive = false;
       readingReply = false;
       portRange = ipw61c17aq.d;
@@ -1414,22 +1414,22 @@ namespace nsoftware.core
       base.d(ipw61c17aq.k);
       h(true);
     }
-    private j2cs.ipw61c17i rawCommand;
+    private j2cs.JavaString rawCommand;
     private ipw61c17ap dataConnection;
     private int currentOperation;
     internal int ga;
-    private j2cs.ipw61c17i startByte;
+    private j2cs.JavaString startByte;
     private bool passive;
-    private j2cs.ipw61c17i user;
-    private j2cs.ipw61c17i password;
-    private j2cs.ipw61c17i account;
-    private j2cs.ipw61c17i remotePath;
-    private j2cs.ipw61c17i remoteFile;
-    private j2cs.ipw61c17i renameTarget;
-    private j2cs.ipw61c17i reservedValue;
+    private j2cs.JavaString user;
+    private j2cs.JavaString password;
+    private j2cs.JavaString account;
+    private j2cs.JavaString remotePath;
+    private j2cs.JavaString remoteFile;
+    private j2cs.JavaString renameTarget;
+    private j2cs.JavaString reservedValue;
 
     private bool readingReply;
-    private j2cs.ipw61c17i portRange;
+    private j2cs.JavaString portRange;
     private int lastPort;
     private bool overwrite;
     private bool reservedFlagA;
@@ -1439,9 +1439,9 @@ namespace nsoftware.core
     private bool useRemoteHostForPassive;
     private ipw61c17ad events;
 
-    protected internal static byte[] ft = ipw61c17e.a(j2cs.ipw61c17i.a("220"));
-    protected internal static byte[] fu = ipw61c17e.a(j2cs.ipw61c17i.a("234"));
-    protected internal static byte[] fv = ipw61c17e.a(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("AUTH TLS"), ipw61c17aq.g));
-    protected internal static byte[] fw = ipw61c17e.a(j2cs.ipw61c17i.a(j2cs.ipw61c17i.a("AUTH SSL"), ipw61c17aq.g));
+    protected internal static byte[] ft = ipw61c17e.a(j2cs.JavaString.Wrap("220"));
+    protected internal static byte[] fu = ipw61c17e.a(j2cs.JavaString.Wrap("234"));
+    protected internal static byte[] fv = ipw61c17e.a(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("AUTH TLS"), ipw61c17aq.g));
+    protected internal static byte[] fw = ipw61c17e.a(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("AUTH SSL"), ipw61c17aq.g));
   }
 }

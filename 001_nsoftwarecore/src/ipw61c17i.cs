@@ -35,9 +35,9 @@ namespace nsoftware.core
 		private bool receivePending;
 		private bool mustUseThreadPool;
 		private byte[] terminator = ipw61c17aq.b;
-		private j2cs.ipw61c17i remoteHost = ipw61c17aq.d;
+		private j2cs.JavaString remoteHost = ipw61c17aq.d;
 		private int remotePort;
-		private j2cs.ipw61c17i localHost = ipw61c17aq.d;
+		private j2cs.JavaString localHost = ipw61c17aq.d;
 		private int receiveBufferSize = 20480;
 		private int sendBufferSize = 20480;
 		// Values kept as given and handed on to data connections.
@@ -106,24 +106,24 @@ namespace nsoftware.core
 		/// <summary>
 		/// Handles MustUseThreadPool: receives and sends then run on the thread pool.
 		/// </summary>
-		protected internal virtual j2cs.ipw61c17i am(ipw61c17ab setting)
+		protected internal virtual j2cs.JavaString am(ipw61c17ab setting)
 		{
-			if (!setting.a(j2cs.ipw61c17i.a("MustUseThreadPool")))
+			if (!setting.a(j2cs.JavaString.Wrap("MustUseThreadPool")))
 			{
-				throw new ipw61c17x(101, j2cs.ipw61c17i.a("Unknown configuration setting."));
+				throw new ipw61c17x(101, j2cs.JavaString.Wrap("Unknown configuration setting."));
 			}
 			if (!setting.a())
 			{
 				mustUseThreadPool = setting.d();
 			}
-			return j2cs.ipw61c17i.a(ipw61c17aq.d + mustUseThreadPool.ToString());
+			return j2cs.JavaString.Wrap(ipw61c17aq.d + mustUseThreadPool.ToString());
 		}
 		/// <summary>
 		/// Applies a "Name=value" setting, or queries "Name".
 		/// </summary>
-		internal j2cs.ipw61c17i z(j2cs.ipw61c17i setting)
+		internal j2cs.JavaString z(j2cs.JavaString setting)
 		{
-			string text = j2cs.ipw61c17i.a(setting);
+			string text = j2cs.JavaString.Unwrap(setting);
 			int equals = text.IndexOf('=');
 			return (equals < 0) ? am(new ipw61c17ab(text, null)) : am(new ipw61c17ab(text.Substring(0, equals), text.Substring(equals + 1)));
 		}
@@ -144,7 +144,7 @@ namespace nsoftware.core
 		/// <summary>
 		/// A connection status change: text, code and description.
 		/// </summary>
-		public virtual void e(j2cs.ipw61c17i text, int code, j2cs.ipw61c17i description, j2cs.ipw61c17i extra)
+		public virtual void e(j2cs.JavaString text, int code, j2cs.JavaString description, j2cs.JavaString extra)
 		{
 		}
 		internal virtual void m()
@@ -191,13 +191,13 @@ namespace nsoftware.core
 				ipw61c17x error = null;
 				try
 				{
-					IPAddress address = j2cs.ipw61c17q.b(remoteHost);
+					IPAddress address = j2cs.InetAddress.GetByName(remoteHost);
 					Socket connecting = new Socket(address.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
 					IAsyncResult pending = connecting.BeginConnect(address, remotePort, null, null);
 					if (!pending.AsyncWaitHandle.WaitOne(Milliseconds()))
 					{
 						connecting.Close();
-						throw new ipw61c17j(301, "Timeout connecting to " + j2cs.ipw61c17i.a(remoteHost) + ".");
+						throw new ipw61c17j(301, "Timeout connecting to " + j2cs.JavaString.Unwrap(remoteHost) + ".");
 					}
 					connecting.EndConnect(pending);
 					socket = connecting;
@@ -216,7 +216,7 @@ namespace nsoftware.core
 				{
 					throw error;
 				}
-				e(j2cs.ipw61c17i.a("Connected"), 0, j2cs.ipw61c17i.a("OK"), null);
+				e(j2cs.JavaString.Wrap("Connected"), 0, j2cs.JavaString.Wrap("OK"), null);
 			}
 		}
 		private void Close()
@@ -236,7 +236,7 @@ namespace nsoftware.core
 			socket = null;
 			receivePending = false;
 			shared.connections.Remove(this);
-			e(j2cs.ipw61c17i.a("Disconnected"), 0, j2cs.ipw61c17i.a("OK"), null);
+			e(j2cs.JavaString.Wrap("Disconnected"), 0, j2cs.JavaString.Wrap("OK"), null);
 			ak();
 		}
 		internal bool a2()
@@ -469,22 +469,22 @@ namespace nsoftware.core
 		{
 			remotePort = port;
 		}
-		internal void w(j2cs.ipw61c17i host)
+		internal void w(j2cs.JavaString host)
 		{
 			remoteHost = host;
 		}
-		internal j2cs.ipw61c17i a5()
+		internal j2cs.JavaString a5()
 		{
 			return remoteHost;
 		}
 		/// <summary>
 		/// The local address: that of the open connection, else the one set with t().
 		/// </summary>
-		internal j2cs.ipw61c17i ax()
+		internal j2cs.JavaString ax()
 		{
-			return (socket == null) ? localHost : j2cs.ipw61c17i.a(((IPEndPoint)socket.LocalEndPoint).Address.ToString());
+			return (socket == null) ? localHost : j2cs.JavaString.Wrap(((IPEndPoint)socket.LocalEndPoint).Address.ToString());
 		}
-		internal void t(j2cs.ipw61c17i host)
+		internal void t(j2cs.JavaString host)
 		{
 			localHost = host;
 		}

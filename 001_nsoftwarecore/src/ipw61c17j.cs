@@ -6,10 +6,10 @@ namespace nsoftware.core
 	/// </summary>
 	internal class ipw61c17j:ipw61c17x
 	{
-		internal ipw61c17j(int code):base(code, j2cs.ipw61c17i.a("Connection closed."))
+		internal ipw61c17j(int code):base(code, j2cs.JavaString.Wrap("Connection closed."))
 		{
 		}
-		internal ipw61c17j(int code, string message):base(code, j2cs.ipw61c17i.a(message))
+		internal ipw61c17j(int code, string message):base(code, j2cs.JavaString.Wrap(message))
 		{
 		}
 	}

@@ -8,8 +8,8 @@ namespace nsoftware.core
 	internal class ipw61c17x:Exception
 	{
 		protected internal int cd;
-		protected internal j2cs.ipw61c17i ce;
-		internal ipw61c17x(int code, j2cs.ipw61c17i message)
+		protected internal j2cs.JavaString ce;
+		internal ipw61c17x(int code, j2cs.JavaString message)
 		{
 			cd = code;
 			ce = message;
@@ -21,11 +21,11 @@ namespace nsoftware.core
 		/// <summary>
 		/// The message, filled with a generic text when none was given.
 		/// </summary>
-		public virtual j2cs.ipw61c17i an()
+		public virtual j2cs.JavaString an()
 		{
 			if (ce == null)
 			{
-				ce = j2cs.ipw61c17i.a("Error " + cd + ".");
+				ce = j2cs.JavaString.Wrap("Error " + cd + ".");
 			}
 			return ce;
 		}
@@ -33,7 +33,7 @@ namespace nsoftware.core
 		{
 			get
 			{
-				return j2cs.ipw61c17i.a(an());
+				return j2cs.JavaString.Unwrap(an());
 			}
 		}
 	}

@@ -7,15 +7,15 @@ namespace nsoftware.core
 	/// </summary>
 	internal static class q
 	{
-		public static byte[] d(j2cs.ipw61c17i text)
+		public static byte[] d(j2cs.JavaString text)
 		{
-			return Encoding.UTF8.GetBytes(j2cs.ipw61c17i.a(text));
+			return Encoding.UTF8.GetBytes(j2cs.JavaString.Unwrap(text));
 		}
-		public static j2cs.ipw61c17i d(byte[] data, int offset, int length)
+		public static j2cs.JavaString d(byte[] data, int offset, int length)
 		{
-			return j2cs.ipw61c17i.a(Encoding.UTF8.GetString(data, offset, length));
+			return j2cs.JavaString.Wrap(Encoding.UTF8.GetString(data, offset, length));
 		}
-		public static j2cs.ipw61c17i f(byte[] data)
+		public static j2cs.JavaString f(byte[] data)
 		{
 			return d(data, 0, data.Length);
 		}

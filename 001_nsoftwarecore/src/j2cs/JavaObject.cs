@@ -2,12 +2,12 @@ using System.Threading;
 
 namespace nsoftware.core.j2cs
 {
-	internal static class ipw61c17p
+	internal static class JavaObject
 	{
 		/// <summary>
 		/// Wakes every thread waiting on the monitor; the caller holds its lock.
 		/// </summary>
-		public static void a(object monitor)
+		public static void NotifyAll(object monitor)
 		{
 			Monitor.PulseAll(monitor);
 		}

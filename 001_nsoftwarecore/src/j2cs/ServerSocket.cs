@@ -4,38 +4,38 @@ using System.Net.Sockets;
 namespace nsoftware.core.j2cs
 {
 	/// <summary>
-	/// A listening socket whose accept waits at most the time set with a(int).
+	/// A listening socket whose accept waits at most the time set with SetSoTimeout(int).
 	/// </summary>
-	internal class ipw61c17s
+	internal class ServerSocket
 	{
 		private readonly Socket listener;
 		private int acceptMilliseconds;
-		public ipw61c17s(int port, int backlog, IPAddress address)
+		public ServerSocket(int port, int backlog, IPAddress address)
 		{
 			listener = new Socket(address.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
 			listener.Bind(new IPEndPoint(address, port));
 			listener.Listen(backlog);
 		}
-		public void a(int milliseconds)
+		public void SetSoTimeout(int milliseconds)
 		{
 			acceptMilliseconds = milliseconds;
 		}
-		public int b()
+		public int GetLocalPort()
 		{
 			return ((IPEndPoint)listener.LocalEndPoint).Port;
 		}
 		/// <summary>
-		/// Accepts a connection, or throws ipw61c17m when none came within the wait.
+		/// Accepts a connection, or throws SocketTimeoutException when none came within the wait.
 		/// </summary>
-		public Socket c()
+		public Socket Accept()
 		{
 			if (!listener.Poll(acceptMilliseconds * 1000, SelectMode.SelectRead))
 			{
-				throw new ipw61c17m();
+				throw new SocketTimeoutException();
 			}
 			return listener.Accept();
 		}
-		public void a()
+		public void Close()
 		{
 			listener.Close();
 		}

@@ -7,18 +7,18 @@ namespace nsoftware.core.j2cs
 	/// default). Asking for a token with new delimiters continues from the end of the last token,
 	/// so the delimiters "" give the rest of the string.
 	/// </summary>
-	internal class ipw61c17d
+	internal class StringTokenizer
 	{
 		private readonly string text;
 		private string delimiters;
 		private int position;
-		public ipw61c17d(ipw61c17i text):this(text, ipw61c17i.a(" \t\n\r\f"))
+		public StringTokenizer(JavaString text):this(text, JavaString.Wrap(" \t\n\r\f"))
 		{
 		}
-		public ipw61c17d(ipw61c17i text, ipw61c17i delimiters)
+		public StringTokenizer(JavaString text, JavaString delimiters)
 		{
-			this.text = ipw61c17i.a(text);
-			this.delimiters = ipw61c17i.a(delimiters);
+			this.text = JavaString.Unwrap(text);
+			this.delimiters = JavaString.Unwrap(delimiters);
 		}
 		private int SkipDelimiters(int index)
 		{
@@ -31,18 +31,18 @@ namespace nsoftware.core.j2cs
 		/// <summary>
 		/// True while another token follows.
 		/// </summary>
-		public bool a()
+		public bool HasMoreTokens()
 		{
 			return SkipDelimiters(position) < text.Length;
 		}
-		public bool e()
+		public bool HasMoreElements()
 		{
-			return a();
+			return HasMoreTokens();
 		}
 		/// <summary>
 		/// The next token; throws when there is none.
 		/// </summary>
-		public ipw61c17i c()
+		public JavaString NextToken()
 		{
 			int start = SkipDelimiters(position);
 			if (start >= text.Length)
@@ -54,23 +54,23 @@ namespace nsoftware.core.j2cs
 			{
 				position++;
 			}
-			return ipw61c17i.a(text.Substring(start, position - start));
+			return JavaString.Wrap(text.Substring(start, position - start));
 		}
-		public ipw61c17i a(ipw61c17i newDelimiters)
+		public JavaString NextToken(JavaString newDelimiters)
 		{
-			delimiters = ipw61c17i.a(newDelimiters);
-			return c();
+			delimiters = JavaString.Unwrap(newDelimiters);
+			return NextToken();
 		}
 		/// <summary>
 		/// The number of tokens left.
 		/// </summary>
-		public int d()
+		public int CountTokens()
 		{
 			int saved = position;
 			int count = 0;
-			for (; a(); count++)
+			for (; HasMoreTokens(); count++)
 			{
-				c();
+				NextToken();
 			}
 			position = saved;
 			return count;

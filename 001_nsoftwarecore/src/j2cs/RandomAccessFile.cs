@@ -7,14 +7,14 @@ namespace nsoftware.core.j2cs
 	/// A random-access file opened with mode "r" (read) or "w" (write, created when absent). Every
 	/// failure is an IOException.
 	/// </summary>
-	internal class ipw61c17g
+	internal class RandomAccessFile
 	{
 		private readonly FileStream stream;
-		public ipw61c17g(ipw61c17i name, ipw61c17i mode)
+		public RandomAccessFile(JavaString name, JavaString mode)
 		{
 			try
 			{
-				stream = mode.c("r") ? new FileStream(ipw61c17i.a(name), FileMode.Open, FileAccess.Read) : new FileStream(ipw61c17i.a(name), FileMode.OpenOrCreate, FileAccess.Write);
+				stream = mode.Equals("r") ? new FileStream(JavaString.Unwrap(name), FileMode.Open, FileAccess.Read) : new FileStream(JavaString.Unwrap(name), FileMode.OpenOrCreate, FileAccess.Write);
 			}
 			catch (Exception ex) when (!(ex is IOException))
 			{
@@ -24,30 +24,30 @@ namespace nsoftware.core.j2cs
 		/// <summary>
 		/// Seeks to position.
 		/// </summary>
-		public void b(long position)
+		public void Seek(long position)
 		{
 			stream.Seek(position, SeekOrigin.Begin);
 		}
 		/// <summary>
 		/// Sets the file length, so a download that starts at 0 replaces the old contents.
 		/// </summary>
-		public void a(long length)
+		public void SetLength(long length)
 		{
 			stream.SetLength(length);
 		}
-		public void a(byte[] data)
+		public void Write(byte[] data)
 		{
 			stream.Write(data, 0, data.Length);
 		}
 		/// <summary>
 		/// Reads into buffer; returns the count, or -1 at the end of the file.
 		/// </summary>
-		public int b(byte[] buffer)
+		public int Read(byte[] buffer)
 		{
 			int count = stream.Read(buffer, 0, buffer.Length);
 			return (count == 0) ? -1 : count;
 		}
-		public void a()
+		public void Close()
 		{
 			stream.Close();
 		}

@@ -5,17 +5,17 @@ namespace nsoftware.core.j2cs
 	/// <summary>
 	/// A string builder.
 	/// </summary>
-	internal class ipw61c17c
+	internal class JavaStringBuilder
 	{
 		private readonly StringBuilder builder = new StringBuilder();
-		public ipw61c17c a(object value)
+		public JavaStringBuilder Append(object value)
 		{
 			builder.Append(value);
 			return this;
 		}
-		public ipw61c17i a()
+		public JavaString ToJavaString()
 		{
-			return ipw61c17i.a(builder.ToString());
+			return JavaString.Wrap(builder.ToString());
 		}
 	}
 }

@@ -5,72 +5,72 @@ namespace nsoftware.core.j2cs
 	/// <summary>
 	/// An immutable string with the Java-style helpers the engine calls.
 	/// </summary>
-	internal class ipw61c17i
+	internal class JavaString
 	{
 		private readonly string value;
-		private ipw61c17i(string value)
+		private JavaString(string value)
 		{
 			this.value = value;
 		}
-		public static ipw61c17i a(string text)
+		public static JavaString Wrap(string text)
 		{
-			return (text == null) ? null : new ipw61c17i(text);
+			return (text == null) ? null : new JavaString(text);
 		}
-		public static string a(ipw61c17i text)
+		public static string Unwrap(JavaString text)
 		{
 			return (text == null) ? null : text.value;
 		}
-		public static ipw61c17i a(ipw61c17i first, ipw61c17i second)
+		public static JavaString Concat(JavaString first, JavaString second)
 		{
-			return new ipw61c17i(a(first) + a(second));
+			return new JavaString(Unwrap(first) + Unwrap(second));
 		}
 		/// <summary>
 		/// Trims white space from both ends.
 		/// </summary>
-		public ipw61c17i a()
+		public JavaString Trim()
 		{
-			return new ipw61c17i(value.Trim());
+			return new JavaString(value.Trim());
 		}
-		public int a(char ch)
+		public int IndexOf(char ch)
 		{
 			return value.IndexOf(ch);
 		}
-		public string a(int start)
+		public string Substring(int start)
 		{
 			return value.Substring(start);
 		}
-		public string a(int start, int end)
+		public string Substring(int start, int end)
 		{
 			return value.Substring(start, end - start);
 		}
-		public int a(string text, int from)
+		public int IndexOf(string text, int from)
 		{
 			return value.IndexOf(text, from, StringComparison.Ordinal);
 		}
-		public int b()
+		public int Length()
 		{
 			return value.Length;
 		}
-		public char b(int index)
+		public char CharAt(int index)
 		{
 			return value[index];
 		}
-		public bool c(string text)
+		public bool Equals(string text)
 		{
 			return value == text;
 		}
 		/// <summary>
 		/// Equality ignoring case.
 		/// </summary>
-		public bool e(string text)
+		public bool EqualsIgnoreCase(string text)
 		{
 			return string.Equals(value, text, StringComparison.OrdinalIgnoreCase);
 		}
-		public int f(string text)
+		public int IndexOf(string text)
 		{
 			return value.IndexOf(text, StringComparison.Ordinal);
 		}
-		public bool g(string prefix)
+		public bool StartsWith(string prefix)
 		{
 			return value.StartsWith(prefix, StringComparison.Ordinal);
 		}

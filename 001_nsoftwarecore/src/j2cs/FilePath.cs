@@ -5,17 +5,17 @@ namespace nsoftware.core.j2cs
 	/// <summary>
 	/// A local file path.
 	/// </summary>
-	internal class ipw61c17t
+	internal class FilePath
 	{
 		private readonly string path;
-		public ipw61c17t(string path)
+		public FilePath(string path)
 		{
 			this.path = path;
 		}
 		/// <summary>
 		/// True when the file exists.
 		/// </summary>
-		public bool b()
+		public bool Exists()
 		{
 			return File.Exists(path);
 		}
