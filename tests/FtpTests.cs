@@ -129,7 +129,7 @@ namespace Tests
 			ftp.RemoteFile = "append.bin";
 			ftp.LocalFile = Path.Combine(local, "append.bin");
 			object engine = typeof(Ftp).GetField("engine", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ftp);
-			Assert.Equal("Transfer aborted.", Assert.Throws<TargetInvocationException>(() => engine.GetType().GetMethod("af").Invoke(engine, null)).InnerException.Message);
+			Assert.Equal("Transfer aborted.", Assert.Throws<TargetInvocationException>(() => engine.GetType().GetMethod("Append").Invoke(engine, null)).InnerException.Message);
 			Assert.True(new FileInfo(instrument.PathOf("Hard Disk/append.bin")).Length < data.Length);
 		}
 

@@ -27,10 +27,10 @@ namespace nsoftware.IPWorks
 	}
 
 	/// <summary>
-	/// The public face of the FTP engine: each member hands on to ipw61c17g, which raises its
-	/// events back through ipw61c17ad.
+	/// The public face of the FTP engine: each member hands on to FtpClient, which raises its
+	/// events back through IFtpEvents.
 	/// </summary>
-	public class Ftp : ipw61c17ad
+	public class Ftp : IFtpEvents
 	{
 		public delegate void OnTransferHandler(object sender, FtpTransferEventArgs e);
 		public delegate void OnPITrailHandler(object sender, FtpPITrailEventArgs e);
@@ -40,13 +40,13 @@ namespace nsoftware.IPWorks
 		public event OnPITrailHandler OnPITrail;
 		public event OnDirListHandler OnDirList;
 
-		private readonly ipw61c17g engine;
+		private readonly FtpClient engine;
 		private readonly string runtimeLicense;
 
 		public Ftp(string runtimeLicense)
 		{
 			this.runtimeLicense = runtimeLicense;
-			engine = new ipw61c17g(this, new object());
+			engine = new FtpClient(this, new object());
 		}
 
 		/// <summary>
@@ -56,91 +56,91 @@ namespace nsoftware.IPWorks
 
 		public string User
 		{
-			get { return Text(engine.o()); }
-			set { engine.n(Wrap(value)); }
+			get { return Text(engine.GetUser()); }
+			set { engine.SetUser(Wrap(value)); }
 		}
 
 		public string Password
 		{
-			get { return Text(engine.ah()); }
-			set { engine.p(Wrap(value)); }
+			get { return Text(engine.GetPassword()); }
+			set { engine.SetPassword(Wrap(value)); }
 		}
 
 		public string RemoteHost
 		{
-			get { return Text(engine.a5()); }
-			set { engine.w(Wrap(value)); }
+			get { return Text(engine.GetRemoteHost()); }
+			set { engine.SetRemoteHost(Wrap(value)); }
 		}
 
 		/// <summary>Setting it sends CWD when connected; reading it sends PWD.</summary>
 		public string RemotePath
 		{
-			get { return Text(engine.aj()); }
-			set { engine.m(Wrap(value)); }
+			get { return Text(engine.GetRemotePath()); }
+			set { engine.SetRemotePath(Wrap(value)); }
 		}
 
 		public string RemoteFile
 		{
-			get { return Text(engine.l()); }
-			set { engine.k(Wrap(value)); }
+			get { return Text(engine.GetRemoteFile()); }
+			set { engine.SetRemoteFile(Wrap(value)); }
 		}
 
 		public string LocalFile
 		{
-			get { return Text(engine.at()); }
-			set { engine.s(Wrap(value)); }
+			get { return Text(engine.GetLocalFile()); }
+			set { engine.SetLocalFile(Wrap(value)); }
 		}
 
 		public FtpTransferModes TransferMode
 		{
-			get { return (FtpTransferModes)engine.ad(); }
-			set { engine.h((int)value); }
+			get { return (FtpTransferModes)engine.GetTransferMode(); }
+			set { engine.SetTransferMode((int)value); }
 		}
 
 		public bool Overwrite
 		{
-			get { return engine.z(); }
-			set { engine.d(value); }
+			get { return engine.GetOverwrite(); }
+			set { engine.SetOverwrite(value); }
 		}
 
 		public void Logon()
 		{
-			engine.x();
+			engine.Logon();
 		}
 
 		public void Logoff()
 		{
-			engine.k();
+			engine.Logoff();
 		}
 
 		public void Download()
 		{
-			engine.ab();
+			engine.Download();
 		}
 
 		public void Upload()
 		{
-			engine.s();
+			engine.Upload();
 		}
 
 		public void DeleteFile(string fileName)
 		{
-			engine.l(Wrap(fileName));
+			engine.DeleteFile(Wrap(fileName));
 		}
 
 		public void RenameFile(string newName)
 		{
-			engine.i(Wrap(newName));
+			engine.RenameFile(Wrap(newName));
 		}
 
 		public void ListDirectory()
 		{
-			engine.p();
+			engine.ListDirectory();
 		}
 
 		public void Abort()
 		{
-			engine.ag();
+			engine.Abort();
 		}
 
 		private static core.j2cs.JavaString Wrap(string value)
@@ -169,35 +169,35 @@ namespace nsoftware.IPWorks
 			}
 		}
 
-		void ipw61c17ad.b(int direction, core.j2cs.JavaString line)
+		void IFtpEvents.OnPITrail(int direction, core.j2cs.JavaString line)
 		{
 			Raise(OnPITrail, () => OnPITrail(this, new FtpPITrailEventArgs { Message = Text(line) }));
 		}
 
-		void ipw61c17ad.a(long total, byte[] data)
+		void IFtpEvents.OnTransfer(long total, byte[] data)
 		{
 			Raise(OnTransfer, () => OnTransfer(this, new FtpTransferEventArgs { BytesTransferred = total }));
 		}
 
-		void ipw61c17ad.a(core.j2cs.JavaString line, core.j2cs.JavaString name, bool isDir, long size, core.j2cs.JavaString time)
+		void IFtpEvents.OnDirList(core.j2cs.JavaString line, core.j2cs.JavaString name, bool isDir, long size, core.j2cs.JavaString time)
 		{
 			Raise(OnDirList, () => OnDirList(this, new FtpDirListEventArgs { FileName = Text(name) }));
 		}
 
 		// Start and end of a transfer, errors and connection status have no public event.
-		void ipw61c17ad.b()
+		void IFtpEvents.OnStartTransfer()
 		{
 		}
 
-		void ipw61c17ad.a()
+		void IFtpEvents.OnEndTransfer()
 		{
 		}
 
-		void ipw61c17ad.a(int code, core.j2cs.JavaString text)
+		void IFtpEvents.OnError(int code, core.j2cs.JavaString text)
 		{
 		}
 
-		void ipw61c17ad.a(core.j2cs.JavaString text, int code, core.j2cs.JavaString description)
+		void IFtpEvents.OnConnectionStatus(core.j2cs.JavaString text, int code, core.j2cs.JavaString description)
 		{
 		}
 	}

@@ -8,12 +8,13 @@ using System.Threading;
 namespace nsoftware.core
 {
 	/// <summary>
-	/// A TCP connection. Socket completions are queued on the lock s, which a connection shares
-	/// with its data connections, and run by the thread that waits in bh() or l(), so every event
-	/// is raised on the caller's thread. Received bytes are split into lines at the terminator set
-	/// with d(byte[]) (none: chunks as they come) and handed to aq() while receiving is on.
+	/// A TCP connection. Socket completions are queued on the lock syncRoot, which a connection
+	/// shares with its data connections, and run by the thread that waits in DoEvents() or
+	/// PollEvents(), so every event is raised on the caller's thread. Received bytes are split into
+	/// lines at the terminator set with SetLineTerminator() (none: chunks as they come) and handed
+	/// to OnDataIn() while receiving is on.
 	/// </summary>
-	internal class ipw61c17i:ipw61c17ag
+	internal class TcpConnection:ConnectionBase
 	{
 		/// <summary>
 		/// The queued work and the open connections of one lock.
@@ -21,71 +22,71 @@ namespace nsoftware.core
 		private class Shared
 		{
 			internal readonly Queue<Action> work = new Queue<Action>();
-			internal readonly List<ipw61c17i> connections = new List<ipw61c17i>();
+			internal readonly List<TcpConnection> connections = new List<TcpConnection>();
 		}
 		private static readonly ConditionalWeakTable<object, Shared> contexts = new ConditionalWeakTable<object, Shared>();
-		internal ipw61c17f r = new ipw61c17f();
-		internal ipw61c17x cg;
+		internal RecordSettings recordSettings = new RecordSettings();
+		internal EngineException connectionError;
 		internal object ci;
 		private readonly object component;
 		private readonly Shared shared;
-		private readonly ipw61c17o received = new ipw61c17o();
+		private readonly ByteBuffer received = new ByteBuffer();
 		private Socket socket;
 		private bool receiving;
 		private bool receivePending;
 		private bool mustUseThreadPool;
-		private byte[] terminator = ipw61c17aq.b;
-		private j2cs.JavaString remoteHost = ipw61c17aq.d;
+		private byte[] terminator = CoreBase.EmptyBytes;
+		private j2cs.JavaString remoteHost = CoreBase.EmptyText;
 		private int remotePort;
-		private j2cs.JavaString localHost = ipw61c17aq.d;
+		private j2cs.JavaString localHost = CoreBase.EmptyText;
 		private int receiveBufferSize = 20480;
 		private int sendBufferSize = 20480;
 		// Values kept as given and handed on to data connections.
 		private object eValue, agValue, mValue, xValue, vValue, uValue;
 		private bool fValue, hValue;
 		private int jValue;
-		internal ipw61c17i(object component, Socket socket, object context)
+		internal TcpConnection(object component, Socket socket, object context)
 		{
 			this.component = component;
-			s = context;
+			syncRoot = context;
 			shared = contexts.GetValue(context, key => new Shared());
 			if (socket != null)
 			{
-				lock (s)
+				lock (syncRoot)
 				{
 					this.socket = socket;
 					shared.connections.Add(this);
 				}
 			}
 		}
-		public virtual void ah(int seconds)
+		public virtual void SetTimeout(int seconds)
 		{
-			base.c = seconds;
+			base.timeoutSeconds = seconds;
 		}
-		public virtual int ai()
+		public virtual int GetTimeout()
 		{
-			return base.c;
+			return base.timeoutSeconds;
 		}
 		private int Milliseconds()
 		{
-			return base.c * 1000;
+			return base.timeoutSeconds * 1000;
 		}
 		/// <summary>
 		/// Raw data was sent.
 		/// </summary>
-		public virtual void aj(int count, byte[] data)
+		public virtual void OnDataSent(int count, byte[] data)
 		{
 		}
 		/// <summary>
 		/// The connection closed.
 		/// </summary>
-		public virtual void ak()
+		public virtual void OnDisconnected()
 		{
 		}
 		/// <summary>
 		/// An error on the connection.
 		/// </summary>
-		public virtual void al(ipw61c17x error)
+		public virtual void OnError(EngineException error)
 		{
 		}
 		internal virtual void ao()
@@ -94,57 +95,57 @@ namespace nsoftware.core
 		/// <summary>
 		/// A connect attempt ended: error is null on success.
 		/// </summary>
-		public virtual void ap(ipw61c17x error)
+		public virtual void OnConnected(EngineException error)
 		{
 		}
 		/// <summary>
 		/// Received data: a line without its terminator when lineEnd is true, else a chunk.
 		/// </summary>
-		public virtual void aq(byte[] data, bool lineEnd)
+		public virtual void OnDataIn(byte[] data, bool lineEnd)
 		{
 		}
 		/// <summary>
 		/// Handles MustUseThreadPool: receives and sends then run on the thread pool.
 		/// </summary>
-		protected internal virtual j2cs.JavaString am(ipw61c17ab setting)
+		protected internal virtual j2cs.JavaString ApplySetting(ConfigSetting setting)
 		{
-			if (!setting.a(j2cs.JavaString.Wrap("MustUseThreadPool")))
+			if (!setting.HasName(j2cs.JavaString.Wrap("MustUseThreadPool")))
 			{
-				throw new ipw61c17x(101, j2cs.JavaString.Wrap("Unknown configuration setting."));
+				throw new EngineException(101, j2cs.JavaString.Wrap("Unknown configuration setting."));
 			}
-			if (!setting.a())
+			if (!setting.IsQuery())
 			{
-				mustUseThreadPool = setting.d();
+				mustUseThreadPool = setting.GetBoolean();
 			}
-			return j2cs.JavaString.Wrap(ipw61c17aq.d + mustUseThreadPool.ToString());
+			return j2cs.JavaString.Wrap(CoreBase.EmptyText + mustUseThreadPool.ToString());
 		}
 		/// <summary>
 		/// Applies a "Name=value" setting, or queries "Name".
 		/// </summary>
-		internal j2cs.JavaString z(j2cs.JavaString setting)
+		internal j2cs.JavaString Config(j2cs.JavaString setting)
 		{
 			string text = j2cs.JavaString.Unwrap(setting);
 			int equals = text.IndexOf('=');
-			return (equals < 0) ? am(new ipw61c17ab(text, null)) : am(new ipw61c17ab(text.Substring(0, equals), text.Substring(equals + 1)));
+			return (equals < 0) ? ApplySetting(new ConfigSetting(text, null)) : ApplySetting(new ConfigSetting(text.Substring(0, equals), text.Substring(equals + 1)));
 		}
 		/// <summary>
 		/// The receive chunk size.
 		/// </summary>
-		public virtual void b(int size)
+		public virtual void SetReceiveBufferSize(int size)
 		{
 			receiveBufferSize = size;
 		}
 		/// <summary>
 		/// The send chunk size, e.g. for reading an upload.
 		/// </summary>
-		public virtual void c(int size)
+		public virtual void SetSendBufferSize(int size)
 		{
 			sendBufferSize = size;
 		}
 		/// <summary>
 		/// A connection status change: text, code and description.
 		/// </summary>
-		public virtual void e(j2cs.JavaString text, int code, j2cs.JavaString description, j2cs.JavaString extra)
+		public virtual void OnConnectionStatus(j2cs.JavaString text, int code, j2cs.JavaString description, j2cs.JavaString extra)
 		{
 		}
 		internal virtual void m()
@@ -153,29 +154,29 @@ namespace nsoftware.core
 		/// <summary>
 		/// Aborts: closes the other connections that share the lock, which ends their transfers.
 		/// </summary>
-		internal void a()
+		internal void CloseOtherConnections()
 		{
-			lock (s)
+			lock (syncRoot)
 			{
-				foreach (ipw61c17i connection in shared.connections.ToArray())
+				foreach (TcpConnection connection in shared.connections.ToArray())
 				{
 					if (connection != this)
 					{
-						connection.a(false, false);
+						connection.SetConnected(false, false);
 					}
 				}
 			}
 		}
-		internal void a(bool connected)
+		internal void SetConnected(bool connected)
 		{
-			a(connected, false);
+			SetConnected(connected, false);
 		}
 		/// <summary>
 		/// Connects to the remote host and port when up is true, else closes the connection.
 		/// </summary>
-		internal void a(bool up, bool flag)
+		internal void SetConnected(bool up, bool flag)
 		{
-			lock (s)
+			lock (syncRoot)
 			{
 				if (!up)
 				{
@@ -186,9 +187,9 @@ namespace nsoftware.core
 				{
 					return;
 				}
-				cg = null;
-				received.b();
-				ipw61c17x error = null;
+				connectionError = null;
+				received.Clear();
+				EngineException error = null;
 				try
 				{
 					IPAddress address = j2cs.InetAddress.GetByName(remoteHost);
@@ -197,7 +198,7 @@ namespace nsoftware.core
 					if (!pending.AsyncWaitHandle.WaitOne(Milliseconds()))
 					{
 						connecting.Close();
-						throw new ipw61c17j(301, "Timeout connecting to " + j2cs.JavaString.Unwrap(remoteHost) + ".");
+						throw new ConnectionException(301, "Timeout connecting to " + j2cs.JavaString.Unwrap(remoteHost) + ".");
 					}
 					connecting.EndConnect(pending);
 					socket = connecting;
@@ -205,18 +206,18 @@ namespace nsoftware.core
 				}
 				catch (SocketException ex)
 				{
-					error = new ipw61c17j(ex.ErrorCode, ex.Message);
+					error = new ConnectionException(ex.ErrorCode, ex.Message);
 				}
-				catch (ipw61c17j ex)
+				catch (ConnectionException ex)
 				{
 					error = ex;
 				}
-				ap(error);
+				OnConnected(error);
 				if (error != null)
 				{
 					throw error;
 				}
-				e(j2cs.JavaString.Wrap("Connected"), 0, j2cs.JavaString.Wrap("OK"), null);
+				OnConnectionStatus(j2cs.JavaString.Wrap("Connected"), 0, j2cs.JavaString.Wrap("OK"), null);
 			}
 		}
 		private void Close()
@@ -236,38 +237,38 @@ namespace nsoftware.core
 			socket = null;
 			receivePending = false;
 			shared.connections.Remove(this);
-			e(j2cs.JavaString.Wrap("Disconnected"), 0, j2cs.JavaString.Wrap("OK"), null);
-			ak();
+			OnConnectionStatus(j2cs.JavaString.Wrap("Disconnected"), 0, j2cs.JavaString.Wrap("OK"), null);
+			OnDisconnected();
 		}
-		internal bool a2()
+		internal bool IsConnected()
 		{
 			return socket != null;
 		}
 		/// <summary>
-		/// Sends data; after raw data (mode other than 1, a line) aj() reports the count.
+		/// Sends data; after raw data (mode other than 1, a line) OnDataSent() reports the count.
 		/// </summary>
-		internal void a(byte[] data, int offset, int length, int mode)
+		internal void Send(byte[] data, int offset, int length, int mode)
 		{
-			lock (s)
+			lock (syncRoot)
 			{
 				if (socket == null)
 				{
-					throw new ipw61c17j(32000);
+					throw new ConnectionException(32000);
 				}
 				try
 				{
 					if (mustUseThreadPool)
 					{
-						ipw61c17m result = new ipw61c17m();
-						ipw61c17ar send = new ipw61c17ar(socket, data, offset, length, SocketFlags.None, done => Queue(delegate { }), result);
-						ThreadPool.QueueUserWorkItem(state => send.a());
-						while (!result.c)
+						SendResult result = new SendResult();
+						QueuedSend send = new QueuedSend(socket, data, offset, length, SocketFlags.None, done => Queue(delegate { }), result);
+						ThreadPool.QueueUserWorkItem(state => send.Run());
+						while (!result.completed)
 						{
-							bh();
+							DoEvents();
 						}
-						if (result.b != null)
+						if (result.error != null)
 						{
-							throw result.b;
+							throw result.error;
 						}
 					}
 					else
@@ -277,37 +278,37 @@ namespace nsoftware.core
 				}
 				catch (SocketException ex)
 				{
-					throw new ipw61c17j(ex.ErrorCode, ex.Message);
+					throw new ConnectionException(ex.ErrorCode, ex.Message);
 				}
 				catch (ObjectDisposedException)
 				{
-					throw new ipw61c17j(32000);
+					throw new ConnectionException(32000);
 				}
 			}
 			if (mode != 1)
 			{
-				aj(length, data);
+				OnDataSent(length, data);
 			}
 		}
 		private void Queue(Action work)
 		{
-			lock (s)
+			lock (syncRoot)
 			{
 				shared.work.Enqueue(work);
-				Monitor.PulseAll(s);
+				Monitor.PulseAll(syncRoot);
 			}
 		}
 		/// <summary>
 		/// Waits for queued socket work, then runs it. Nothing within the timeout is an error; a
 		/// closed connection with nothing queued returns at once.
 		/// </summary>
-		internal void bh()
+		internal void DoEvents()
 		{
-			lock (s)
+			lock (syncRoot)
 			{
-				if (shared.work.Count == 0 && a2() && !Monitor.Wait(s, Milliseconds()))
+				if (shared.work.Count == 0 && IsConnected() && !Monitor.Wait(syncRoot, Milliseconds()))
 				{
-					throw new ipw61c17j(301, "Timeout.");
+					throw new ConnectionException(301, "Timeout.");
 				}
 				RunQueued();
 			}
@@ -315,13 +316,13 @@ namespace nsoftware.core
 		/// <summary>
 		/// Runs queued socket work, waiting at most the given milliseconds for some.
 		/// </summary>
-		internal void l(int milliseconds)
+		internal void PollEvents(int milliseconds)
 		{
-			lock (s)
+			lock (syncRoot)
 			{
 				if (shared.work.Count == 0 && milliseconds > 0)
 				{
-					Monitor.Wait(s, milliseconds);
+					Monitor.Wait(syncRoot, milliseconds);
 				}
 				RunQueued();
 			}
@@ -336,9 +337,9 @@ namespace nsoftware.core
 		/// <summary>
 		/// Turns receiving on or off; turning it on first hands over what is already buffered.
 		/// </summary>
-		internal void i(bool on)
+		internal void SetReceiving(bool on)
 		{
-			lock (s)
+			lock (syncRoot)
 			{
 				receiving = on;
 				if (on)
@@ -360,8 +361,8 @@ namespace nsoftware.core
 			AsyncCallback done = result => Queue(() => Received(from, buffer, result));
 			if (mustUseThreadPool)
 			{
-				ipw61c17an receive = new ipw61c17an(from, buffer, 0, buffer.Length, SocketFlags.None, done, new ipw61c17q());
-				ThreadPool.QueueUserWorkItem(state => receive.a());
+				QueuedReceive receive = new QueuedReceive(from, buffer, 0, buffer.Length, SocketFlags.None, done, new ReceiveResult());
+				ThreadPool.QueueUserWorkItem(state => receive.Run());
 			}
 			else
 			{
@@ -378,11 +379,11 @@ namespace nsoftware.core
 			receivePending = false;
 			int count = 0;
 			Exception error = null;
-			ipw61c17q pooled = result as ipw61c17q;
+			ReceiveResult pooled = result as ReceiveResult;
 			if (pooled != null)
 			{
-				count = pooled.a;
-				error = pooled.b;
+				count = pooled.count;
+				error = pooled.error;
 			}
 			else
 			{
@@ -399,7 +400,7 @@ namespace nsoftware.core
 			{
 				byte[] chunk = new byte[count];
 				Array.Copy(buffer, chunk, count);
-				received.b(chunk);
+				received.Append(chunk);
 				Deliver();
 				Receive();
 				return;
@@ -409,55 +410,55 @@ namespace nsoftware.core
 			Close();
 			if (error != null)
 			{
-				ipw61c17x failure = new ipw61c17j((error is SocketException) ? ((SocketException)error).ErrorCode : 32000, error.Message);
-				al(failure);
-				cg = failure;
+				EngineException failure = new ConnectionException((error is SocketException) ? ((SocketException)error).ErrorCode : 32000, error.Message);
+				OnError(failure);
+				connectionError = failure;
 			}
 			Deliver();
 		}
 		private void Deliver()
 		{
-			while (receiving && received.a() > 0)
+			while (receiving && received.Count() > 0)
 			{
-				int index = (terminator.Length > 0) ? received.c(terminator) : -1;
+				int index = (terminator.Length > 0) ? received.IndexOf(terminator) : -1;
 				if (index < 0 && terminator.Length > 0 && socket != null)
 				{
 					// Waits for the rest of the line.
 					return;
 				}
-				byte[] data = received.c();
+				byte[] data = received.ToArray();
 				if (index >= 0)
 				{
 					Array.Resize(ref data, index);
-					received.a(0, index + terminator.Length);
+					received.Remove(0, index + terminator.Length);
 				}
 				else
 				{
-					received.b();
+					received.Clear();
 				}
-				aq(data, index >= 0);
+				OnDataIn(data, index >= 0);
 			}
 		}
 		/// <summary>
 		/// Sets the line terminator of received data; empty for chunks as they come.
 		/// </summary>
-		internal void d(byte[] lineTerminator)
+		internal void SetLineTerminator(byte[] lineTerminator)
 		{
 			terminator = lineTerminator;
 		}
-		internal byte[] a1()
+		internal byte[] GetLineTerminator()
 		{
 			return terminator;
 		}
-		internal int a7()
+		internal int GetSendBufferSize()
 		{
 			return sendBufferSize;
 		}
-		internal int a9()
+		internal int GetReceiveBufferSize()
 		{
 			return receiveBufferSize;
 		}
-		internal bool ba()
+		internal bool IsReceiving()
 		{
 			return receiving;
 		}
@@ -465,35 +466,35 @@ namespace nsoftware.core
 		{
 			return sendBufferSize;
 		}
-		internal void k(int port)
+		internal void SetRemotePort(int port)
 		{
 			remotePort = port;
 		}
-		internal void w(j2cs.JavaString host)
+		internal void SetRemoteHost(j2cs.JavaString host)
 		{
 			remoteHost = host;
 		}
-		internal j2cs.JavaString a5()
+		internal j2cs.JavaString GetRemoteHost()
 		{
 			return remoteHost;
 		}
 		/// <summary>
-		/// The local address: that of the open connection, else the one set with t().
+		/// The local address: that of the open connection, else the one set with SetLocalHost().
 		/// </summary>
-		internal j2cs.JavaString ax()
+		internal j2cs.JavaString GetLocalHost()
 		{
 			return (socket == null) ? localHost : j2cs.JavaString.Wrap(((IPEndPoint)socket.LocalEndPoint).Address.ToString());
 		}
-		internal void t(j2cs.JavaString host)
+		internal void SetLocalHost(j2cs.JavaString host)
 		{
 			localHost = host;
 		}
 		internal void n()
 		{
 		}
-		internal void y()
+		internal void ClearTransferThread()
 		{
-			a((Thread)null);
+			SetTransferThread((Thread)null);
 		}
 		internal void e(object value)
 		{

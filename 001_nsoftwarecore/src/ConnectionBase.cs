@@ -2,16 +2,16 @@ using System.Threading;
 
 namespace nsoftware.core
 {
-	internal class ipw61c17ag:ipw61c17aq
+	internal class ConnectionBase:CoreBase
 	{
 		// The timeout in seconds.
-		internal int c;
+		internal int timeoutSeconds;
 		internal object d;
 		internal Thread transferThread;
 		/// <summary>
-		/// Records the thread running a transfer; y() clears it.
+		/// Records the thread running a transfer; ClearTransferThread() clears it.
 		/// </summary>
-		internal void a(Thread thread)
+		internal void SetTransferThread(Thread thread)
 		{
 			transferThread = thread;
 		}

@@ -5,140 +5,140 @@ using nsoftware.core.j2cs;
 
 namespace nsoftware.core
 {
-  internal class ipw61c17g : ipw61c17ah
+  internal class FtpClient : TransferConnection
   {
-    public void ag()
+    public void Abort()
     {
-      g(1);
+      Run(1);
     }
 
-    public void af()
+    public void Append()
     {
-      g(12);
+      Run(12);
     }
 
-    public void l(j2cs.JavaString fileName)
+    public void DeleteFile(j2cs.JavaString fileName)
     {
-      k(fileName);
-      g(6);
+      SetRemoteFile(fileName);
+      Run(6);
     }
 
-    public void ab()
+    public void Download()
     {
-      g(4);
+      Run(4);
     }
 
     public void ae()
     {
-      g(0);
+      Run(0);
     }
 
-    public void p()
+    public void ListDirectory()
     {
-      g(8);
+      Run(8);
     }
 
-    public void w()
+    public void ListDirectoryLong()
     {
-      g(9);
+      Run(9);
     }
 
-    public void k()
+    public void Logoff()
     {
-      g(3);
+      Run(3);
     }
 
-    public void x()
+    public void Logon()
     {
-      g(2);
+      Run(2);
     }
 
-    public void o(j2cs.JavaString directory)
+    public void MakeDirectory(j2cs.JavaString directory)
     {
-      k(directory);
-      g(10);
+      SetRemoteFile(directory);
+      Run(10);
     }
 
-    public void h(j2cs.JavaString directory)
+    public void RemoveDirectory(j2cs.JavaString directory)
     {
-      k(directory);
-      g(11);
+      SetRemoteFile(directory);
+      Run(11);
     }
 
-    public void i(j2cs.JavaString newName)
+    public void RenameFile(j2cs.JavaString newName)
     {
       renameTarget = newName;
-      g(7);
+      Run(7);
     }
 
-    public void al()
+    public void StoreUnique()
     {
-      g(13);
+      Run(13);
     }
 
-    public void s()
+    public void Upload()
     {
-      g(5);
+      Run(5);
     }
 
     /// <summary>
     /// Handles four extra settings by name. Each returns the current value on a query and stores
     /// the given value otherwise. Other names go to the base class.
     /// </summary>
-    protected internal override j2cs.JavaString am(ipw61c17ab setting)
+    protected internal override j2cs.JavaString ApplySetting(ConfigSetting setting)
     {
       j2cs.JavaString result;
-      if (setting.a(j2cs.JavaString.Wrap("PortRange")))
+      if (setting.HasName(j2cs.JavaString.Wrap("PortRange")))
       {
-        if (!setting.a())
+        if (!setting.IsQuery())
         {
-          q(setting.f());
-          result = ipw61c17aq.d;
+          SetPortRange(setting.GetValue());
+          result = CoreBase.EmptyText;
         }
         else
         {
-          result = j2cs.JavaString.Concat(ipw61c17aq.d, r());
+          result = j2cs.JavaString.Concat(CoreBase.EmptyText, GetPortRange());
         }
       }
-      else if (setting.a(j2cs.JavaString.Wrap("ConnectDIFirst")))
+      else if (setting.HasName(j2cs.JavaString.Wrap("ConnectDIFirst")))
       {
-        if (setting.a())
+        if (setting.IsQuery())
         {
-          result = j2cs.JavaString.Wrap(j2cs.JavaString.Unwrap(ipw61c17aq.d) + GetConnectDataFirst());
+          result = j2cs.JavaString.Wrap(j2cs.JavaString.Unwrap(CoreBase.EmptyText) + GetConnectDataFirst());
         }
         else
         {
-          SetConnectDataFirst(setting.d());
-          result = ipw61c17aq.d;
+          SetConnectDataFirst(setting.GetBoolean());
+          result = CoreBase.EmptyText;
         }
       }
-      else if (setting.a(j2cs.JavaString.Wrap("UseRemoteHostAddressForPassive")))
+      else if (setting.HasName(j2cs.JavaString.Wrap("UseRemoteHostAddressForPassive")))
       {
-        if (!setting.a())
+        if (!setting.IsQuery())
         {
-          useRemoteHostForPassive = setting.d();
-          result = ipw61c17aq.d;
+          useRemoteHostForPassive = setting.GetBoolean();
+          result = CoreBase.EmptyText;
         }
         else
         {
-          result = j2cs.JavaString.Wrap(j2cs.JavaString.Unwrap(ipw61c17aq.d) + useRemoteHostForPassive);
+          result = j2cs.JavaString.Wrap(j2cs.JavaString.Unwrap(CoreBase.EmptyText) + useRemoteHostForPassive);
         }
       }
-      else if (setting.a(j2cs.JavaString.Wrap("UseEPSV")))
+      else if (setting.HasName(j2cs.JavaString.Wrap("UseEPSV")))
       {
-        if (!setting.a())
+        if (!setting.IsQuery())
         {
-          useEpsv = setting.d();
-          result = ipw61c17aq.d;
+          useEpsv = setting.GetBoolean();
+          result = CoreBase.EmptyText;
         }
         else
         {
-          result = j2cs.JavaString.Wrap(j2cs.JavaString.Unwrap(ipw61c17aq.d) + useEpsv);
+          result = j2cs.JavaString.Wrap(j2cs.JavaString.Unwrap(CoreBase.EmptyText) + useEpsv);
         }
       }
       else
       {
-        result = base.am(setting);
+        result = base.ApplySetting(setting);
       }
       return result;
     }
@@ -155,53 +155,53 @@ namespace nsoftware.core
     /// Changes to these values are applied to both the open data connection and the control
     /// connection, under the shared lock.
     /// </summary>
-    public new void f(int value)
+    public new void SetAllTimeouts(int value)
     {
-      lock (((ipw61c17aq)this).s)
+      lock (((CoreBase)this).syncRoot)
       {
         if (dataConnection != null)
         {
-          dataConnection.ah(value);
+          dataConnection.SetTimeout(value);
         }
-        base.ah(value);
+        base.SetTimeout(value);
       }
     }
 
-    public override void b(int value)
+    public override void SetReceiveBufferSize(int value)
     {
-      lock (((ipw61c17aq)this).s)
+      lock (((CoreBase)this).syncRoot)
       {
-        base.b(value);
+        base.SetReceiveBufferSize(value);
         if (dataConnection != null)
         {
-          dataConnection.b(value);
+          dataConnection.SetReceiveBufferSize(value);
         }
       }
     }
 
-    public override void c(int value)
+    public override void SetSendBufferSize(int value)
     {
-      lock (((ipw61c17aq)this).s)
+      lock (((CoreBase)this).syncRoot)
       {
-        base.c(value);
+        base.SetSendBufferSize(value);
         if (dataConnection != null)
         {
-          dataConnection.c(value);
+          dataConnection.SetSendBufferSize(value);
         }
       }
     }
 
     private void ResetProperties()
     {
-      user = password = account = base.g = remotePath = remoteFile = reservedValue = ipw61c17aq.d;
+      user = password = account = base.localFile = remotePath = remoteFile = reservedValue = CoreBase.EmptyText;
     }
 
-    public new void d(bool value)
+    public new void SetOverwrite(bool value)
     {
       overwrite = value;
     }
 
-    public new bool z()
+    public new bool GetOverwrite()
     {
       bool result = overwrite;
       return result;
@@ -209,56 +209,57 @@ namespace nsoftware.core
 
     /// <summary>
     /// Sends a command, or with a null command only reads a reply, then keeps reading until a final
-    /// reply. readOnly reads once through an() and returns when nothing has arrived. Otherwise the
-    /// command plus line terminator is written first. A 1xx, 2xx or 3xx final reply returns with
-    /// the text left in base.f. A 4xx, 5xx or malformed reply throws error 141.
+    /// reply. readOnly reads once through PollLine() and returns when nothing has arrived.
+    /// Otherwise the command plus line terminator is written first. A 1xx, 2xx or 3xx final reply
+    /// returns with the text left in base.replyLine. A 4xx, 5xx or malformed reply throws error
+    /// 141.
     /// </summary>
     private void SendCommand(j2cs.JavaString command, bool readOnly)
     {
       if (command != null)
       {
-        a(0, command);
+        OnPITrail(0, command);
       }
       if (readOnly)
       {
-        an();
-        if (base.f == null)
+        PollLine();
+        if (base.replyLine == null)
         {
           return;
         }
       }
       else
       {
-        a(command, ipw61c17aq.g);
+        SendAndReadLine(command, CoreBase.CrLfText);
       }
       bool protocolError = false;
       j2cs.JavaString multiLineCode = j2cs.JavaString.Wrap("");
       for (; ; )
       {
-        a(1, base.f);
+        OnPITrail(1, base.replyLine);
         if (currentOperation == 1)
         {
-          a(2, j2cs.JavaString.Concat(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("Ignoring reply \""), base.f), j2cs.JavaString.Wrap("\" due to client abort request.")));
+          OnPITrail(2, j2cs.JavaString.Concat(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("Ignoring reply \""), base.replyLine), j2cs.JavaString.Wrap("\" due to client abort request.")));
         }
         // A multi-line reply ends on the first line that starts with the same code as its opening
         // line. For example, a reply opened with "211-" runs until a line starting with "211".
         // Once that line is seen, the code is cleared and the line is judged as a single-line
         // reply.
-        if (multiLineCode.Length() > 0 && base.f.StartsWith(j2cs.JavaString.Unwrap(multiLineCode)))
+        if (multiLineCode.Length() > 0 && base.replyLine.StartsWith(j2cs.JavaString.Unwrap(multiLineCode)))
         {
-          multiLineCode = ipw61c17aq.d;
+          multiLineCode = CoreBase.EmptyText;
         }
         if (multiLineCode.Length() == 0)
         {
           // Any line shorter than four characters cannot hold a code plus separator, so it counts
           // as a protocol error.
-          if (base.f.Length() < 4)
+          if (base.replyLine.Length() < 4)
           {
             protocolError = true;
           }
-          else if (base.f.CharAt(3) != '-')
+          else if (base.replyLine.CharAt(3) != '-')
           {
-            char replyClass = base.f.CharAt(0);
+            char replyClass = base.replyLine.CharAt(0);
             if (replyClass == '1' || replyClass == '2' || replyClass == '3')
             {
               return;
@@ -271,8 +272,8 @@ namespace nsoftware.core
             {
               // Only the parse result matters here. A non-numeric code before '-' is a protocol
               // error rather than the start of a multi-line reply.
-              Int32.Parse(base.f.Substring(0, 3));
-              multiLineCode = j2cs.JavaString.Wrap(base.f.Substring(0, 3));
+              Int32.Parse(base.replyLine.Substring(0, 3));
+              multiLineCode = j2cs.JavaString.Wrap(base.replyLine.Substring(0, 3));
             }
             catch (FormatException)
             {
@@ -282,73 +283,73 @@ namespace nsoftware.core
         }
         if (protocolError)
         {
-          throw new ipw61c17ak(141, j2cs.JavaString.Concat(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("FTP protocol error. "), base.f), j2cs.JavaString.Wrap(".")));
+          throw new FtpException(141, j2cs.JavaString.Concat(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("FTP protocol error. "), base.replyLine), j2cs.JavaString.Wrap(".")));
         }
-        d();
+        ReadLine();
       }
     }
 
-    public void n(j2cs.JavaString value)
+    public void SetUser(j2cs.JavaString value)
     {
-      user = value != null ? value : ipw61c17aq.d;
+      user = value != null ? value : CoreBase.EmptyText;
     }
 
-    public j2cs.JavaString o()
+    public j2cs.JavaString GetUser()
     {
       j2cs.JavaString result = user;
       return result;
     }
 
-    public void p(j2cs.JavaString value)
+    public void SetPassword(j2cs.JavaString value)
     {
-      password = value != null ? value : ipw61c17aq.d;
+      password = value != null ? value : CoreBase.EmptyText;
     }
 
-    public j2cs.JavaString ah()
+    public j2cs.JavaString GetPassword()
     {
       j2cs.JavaString result = password;
       return result;
     }
 
-    public void f(j2cs.JavaString value)
+    public void SetAccount(j2cs.JavaString value)
     {
-      account = value != null ? value : ipw61c17aq.d;
+      account = value != null ? value : CoreBase.EmptyText;
     }
 
-    public j2cs.JavaString ac()
+    public j2cs.JavaString GetAccount()
     {
       j2cs.JavaString result = account;
       return result;
     }
 
-    public void m(j2cs.JavaString value)
+    public void SetRemotePath(j2cs.JavaString value)
     {
-      lock (((ipw61c17aq)this).s)
+      lock (((CoreBase)this).syncRoot)
       {
-        remotePath = value != null ? value : ipw61c17aq.d;
-        if (a2())
+        remotePath = value != null ? value : CoreBase.EmptyText;
+        if (IsConnected())
         {
           Execute(16);
         }
       }
     }
 
-    public j2cs.JavaString aj()
+    public j2cs.JavaString GetRemotePath()
     {
       int start, end;
       j2cs.JavaString result;
-      lock (((ipw61c17aq)this).s)
+      lock (((CoreBase)this).syncRoot)
       {
-        if (a2())
+        if (IsConnected())
         {
           try
           {
             Execute(17);
             // Takes the path between the first pair of double quotes in the PWD reply. Any failure
             // leaves the path empty.
-            start = base.f.IndexOf("\"") + 1;
-            end = base.f.IndexOf("\"", start);
-            remotePath = j2cs.JavaString.Wrap(base.f.Substring(start, end));
+            start = base.replyLine.IndexOf("\"") + 1;
+            end = base.replyLine.IndexOf("\"", start);
+            remotePath = j2cs.JavaString.Wrap(base.replyLine.Substring(start, end));
           }
           catch (Exception)
           {
@@ -360,12 +361,12 @@ namespace nsoftware.core
       return result;
     }
 
-    public void k(j2cs.JavaString value)
+    public void SetRemoteFile(j2cs.JavaString value)
     {
-      remoteFile = value != null ? value : ipw61c17aq.d;
+      remoteFile = value != null ? value : CoreBase.EmptyText;
     }
 
-    public j2cs.JavaString l()
+    public j2cs.JavaString GetRemoteFile()
     {
       j2cs.JavaString result = remoteFile;
       return result;
@@ -374,42 +375,42 @@ namespace nsoftware.core
     private j2cs.JavaString FormatModificationTime(j2cs.JavaString timestamp)
     {
       // Expects an MDTM value in the form YYYYMMDDhhmmss. A DateTime built this way has an
-      // unspecified kind, which ToLocalTime treats as UTC. Any parse failure in u() yields an
-      // empty result.
+      // unspecified kind, which ToLocalTime treats as UTC. Any parse failure in
+      // GetModificationTime() yields an empty result.
       DateTime time = new DateTime(Int32.Parse(timestamp.Substring(0, 4)), Int32.Parse(timestamp.Substring(4, 6)), Int32.Parse(timestamp.Substring(6, 8)), Int32.Parse(timestamp.Substring(8, 10)), Int32.Parse(timestamp.Substring(10, 12)), Int32.Parse(timestamp.Substring(12, 14)));
       j2cs.JavaString result = j2cs.JavaString.Wrap(time.ToLocalTime().ToString());
       return result;
     }
 
-    public j2cs.JavaString u()
+    public j2cs.JavaString GetModificationTime()
     {
       j2cs.JavaString result;
-      lock (((ipw61c17aq)this).s)
+      lock (((CoreBase)this).syncRoot)
       {
         try
         {
           Execute(19);
-          result = FormatModificationTime(j2cs.JavaString.Wrap(base.f.Substring(4)));
+          result = FormatModificationTime(j2cs.JavaString.Wrap(base.replyLine.Substring(4)));
         }
         catch (Exception)
         {
-          result = ipw61c17aq.d;
+          result = CoreBase.EmptyText;
         }
       }
       return result;
     }
 
-    public int am()
+    public int GetFileSize()
     {
       int result;
-      lock (((ipw61c17aq)this).s)
+      lock (((CoreBase)this).syncRoot)
       {
         try
         {
           Execute(20);
           // The SIZE value after the code is parsed as an int. Any failure, including a size too
           // large for int, gives 0.
-          result = Int32.Parse(base.f.Substring(4));
+          result = Int32.Parse(base.replyLine.Substring(4));
         }
         catch (Exception)
         {
@@ -419,24 +420,24 @@ namespace nsoftware.core
       return result;
     }
 
-    public virtual void c(bool value)
+    public virtual void SetPassive(bool value)
     {
       passive = value;
     }
 
-    public bool v()
+    public bool GetPassive()
     {
       bool result = passive;
       return result;
     }
 
-    public void h(int mode)
+    public void SetTransferMode(int mode)
     {
-      lock (((ipw61c17aq)this).s)
+      lock (((CoreBase)this).syncRoot)
       {
         // The TYPE command is sent only while connected. The mode is stored either way and applied
         // at the next logon.
-        if (a2())
+        if (IsConnected())
         {
           if (mode == 1)
           {
@@ -447,37 +448,37 @@ namespace nsoftware.core
             Execute(15);
           }
         }
-        ga = mode;
+        transferMode = mode;
       }
     }
 
-    public int ad()
+    public int GetTransferMode()
     {
-      int result = ga;
+      int result = transferMode;
       return result;
     }
 
-    public j2cs.JavaString t()
+    public j2cs.JavaString GetStartByte()
     {
       j2cs.JavaString result = startByte;
       return result;
     }
 
-    public void j(j2cs.JavaString value)
+    public void SetStartByte(j2cs.JavaString value)
     {
       // Null or empty becomes "0", which means no REST is sent.
       startByte = value == null || value.Length() == 0 ? j2cs.JavaString.Wrap("0") : value;
     }
 
-    public j2cs.JavaString r()
+    public j2cs.JavaString GetPortRange()
     {
       j2cs.JavaString result = portRange;
       return result;
     }
 
-    public void q(j2cs.JavaString value)
+    public void SetPortRange(j2cs.JavaString value)
     {
-      portRange = value == null ? ipw61c17aq.d : value;
+      portRange = value == null ? CoreBase.EmptyText : value;
     }
 
     private void OpenPassiveDataConnection(j2cs.JavaString command)
@@ -486,45 +487,45 @@ namespace nsoftware.core
       j2cs.JavaString host;
       int port;
       int start = 4;
-      int end = base.f.Length() - 1;
-      while (!char.IsDigit(base.f.CharAt(start)))
+      int end = base.replyLine.Length() - 1;
+      while (!char.IsDigit(base.replyLine.CharAt(start)))
       {
         start++;
-        if (start >= base.f.Length())
+        if (start >= base.replyLine.Length())
         {
           break;
         }
       }
       // Walking back from the end trims trailing text such as ")." so the last digit is the end.
       // If no digit is found after the first one, the reply is rejected.
-      while (!char.IsDigit(base.f.CharAt(end)))
+      while (!char.IsDigit(base.replyLine.CharAt(end)))
       {
         end--;
         if (end <= start)
         {
-          throw new ipw61c17ak(141, j2cs.JavaString.Wrap("PASV reply does not contain host or port."));
+          throw new FtpException(141, j2cs.JavaString.Wrap("PASV reply does not contain host or port."));
         }
       }
       end++;
       if (useEpsv)
       {
-        host = a5();
+        host = GetRemoteHost();
         try
         {
-          port = Int32.Parse(base.f.Substring(start, end));
+          port = Int32.Parse(base.replyLine.Substring(start, end));
         }
         catch (FormatException)
         {
-          throw new ipw61c17ak(141);
+          throw new FtpException(141);
         }
       }
       else
       {
-        j2cs.JavaString hostAndPort = j2cs.JavaString.Wrap(base.f.Substring(start, end));
+        j2cs.JavaString hostAndPort = j2cs.JavaString.Wrap(base.replyLine.Substring(start, end));
         j2cs.StringTokenizer tokens = new j2cs.StringTokenizer(hostAndPort, j2cs.JavaString.Wrap(","));
         if (tokens.CountTokens() < 6)
         {
-          throw new ipw61c17ak(141);
+          throw new FtpException(141);
         }
         j2cs.JavaStringBuilder address = new j2cs.JavaStringBuilder();
         for (int i = 0; i < 3; i++)
@@ -535,29 +536,29 @@ namespace nsoftware.core
         // With UseRemoteHostAddressForPassive, the address the server advertises is ignored in
         // favor of the control host. The octets are still consumed so that the two port tokens
         // come next.
-        host = useRemoteHostForPassive ? a5() : address.ToJavaString();
+        host = useRemoteHostForPassive ? GetRemoteHost() : address.ToJavaString();
         try
         {
           port = Int32.Parse(j2cs.JavaString.Unwrap(tokens.NextToken())) * 256 + Int32.Parse(j2cs.JavaString.Unwrap(tokens.NextToken()));
         }
         catch (FormatException)
         {
-          throw new ipw61c17ak(141);
+          throw new FtpException(141);
         }
       }
-      dataConnection = new ipw61c17ap(this, ((ipw61c17aq)this).s);
-      ((ipw61c17ag)dataConnection).d = ((ipw61c17ag)this).d;
+      dataConnection = new DataConnection(this, ((CoreBase)this).syncRoot);
+      ((ConnectionBase)dataConnection).d = ((ConnectionBase)this).d;
       dataConnection.ci = ci;
       dataConnection.ag(bf());
-      dataConnection.t(ax());
-      dataConnection.w(host);
-      dataConnection.k(port);
+      dataConnection.SetLocalHost(GetLocalHost());
+      dataConnection.SetRemoteHost(host);
+      dataConnection.SetRemotePort(port);
       dataConnection.m(be());
       dataConnection.x(a4());
-      dataConnection.i(ba());
+      dataConnection.SetReceiving(IsReceiving());
       dataConnection.v(aw());
       dataConnection.u(bd());
-      dataConnection.c(bb());
+      dataConnection.SetSendBufferSize(bb());
       // ConnectDIFirst decides the order. When it is false, REST and the transfer command go out
       // before the data socket connects. When it is true, they go out after the connect. REST is
       // sent only for operations 4 and 5 and only when the start byte is not "0".
@@ -570,17 +571,17 @@ namespace nsoftware.core
             SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("REST "), startByte), false);
             // The REST reply is cleared so the later loop and the finally block read the reply to
             // the transfer command itself.
-            base.f = null;
+            base.replyLine = null;
           }
         }
-        r(j2cs.JavaString.Concat(command, ipw61c17aq.g));
-        a(0, command);
+        WriteLine(j2cs.JavaString.Concat(command, CoreBase.CrLfText));
+        OnPITrail(0, command);
       }
       try
       {
-        dataConnection.i(false);
-        ((ipw61c17i)dataConnection).a(true, false);
-        base.f = null;
+        dataConnection.SetReceiving(false);
+        ((TcpConnection)dataConnection).SetConnected(true, false);
+        base.replyLine = null;
         if (connectDataFirst)
         {
           if (currentOperation == 5 || currentOperation == 4)
@@ -588,18 +589,18 @@ namespace nsoftware.core
             if (!startByte.Equals("0"))
             {
               SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("REST "), startByte), false);
-              base.f = null;
+              base.replyLine = null;
             }
           }
-          r(j2cs.JavaString.Concat(command, ipw61c17aq.g));
-          a(0, command);
+          WriteLine(j2cs.JavaString.Concat(command, CoreBase.CrLfText));
+          OnPITrail(0, command);
         }
-        // Pumps events until the data connection reports d. Meanwhile it polls the control channel
-        // so an early error reply is noticed.
-        while (a2() && !dataConnection.d)
+        // Pumps events until the data connection reports connectEnded. Meanwhile it polls the
+        // control channel so an early error reply is noticed.
+        while (IsConnected() && !dataConnection.connectEnded)
         {
-          bh();
-          if (base.f == null)
+          DoEvents();
+          if (base.replyLine == null)
           {
             SendCommand(null, true);
           }
@@ -609,7 +610,7 @@ namespace nsoftware.core
       {
         // If no reply to the transfer command has been read yet, this reads it now, even when the
         // connect failed.
-        if (base.f == null)
+        if (base.replyLine == null)
         {
           SendCommand(null, false);
         }
@@ -626,7 +627,7 @@ namespace nsoftware.core
       j2cs.ServerSocket listener = null;
       try
       {
-        System.Net.IPAddress localAddress = j2cs.InetAddress.GetByName(ax());
+        System.Net.IPAddress localAddress = j2cs.InetAddress.GetByName(GetLocalHost());
         // With no usable PortRange, CountPorts is 0 and NextPort returns 0, so one listen attempt
         // is made with that port. Otherwise each port in the range is tried once in turn, starting
         // after the last port used. Ports that fail to bind are skipped.
@@ -654,7 +655,7 @@ namespace nsoftware.core
           }
           if (listener == null)
           {
-            throw new ipw61c17ak(147, j2cs.JavaString.Wrap("Port Range contains no valid unused ports."));
+            throw new FtpException(147, j2cs.JavaString.Wrap("Port Range contains no valid unused ports."));
           }
         }
         listener.SetSoTimeout(100);
@@ -672,51 +673,51 @@ namespace nsoftware.core
           if (!startByte.Equals("0"))
           {
             SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("REST "), startByte), false);
-            base.f = null;
+            base.replyLine = null;
           }
         }
-        r(j2cs.JavaString.Concat(command, ipw61c17aq.g));
-        a(0, command);
-        base.f = null;
-        // Accepts until a connection arrives, the session drops, or cg is set. A j2cs.SocketTimeoutException
-        // from the accept causes events to be pumped and the control channel to be polled before
-        // it tries again.
-        while (a2() && cg == null)
+        WriteLine(j2cs.JavaString.Concat(command, CoreBase.CrLfText));
+        OnPITrail(0, command);
+        base.replyLine = null;
+        // Accepts until a connection arrives, the session drops, or connectionError is set. A
+        // j2cs.SocketTimeoutException from the accept causes events to be pumped and the control
+        // channel to be polled before it tries again.
+        while (IsConnected() && connectionError == null)
         {
           try
           {
             System.Net.Sockets.Socket socket = listener.Accept();
-            dataConnection = new ipw61c17ap(this, socket, ((ipw61c17aq)this).s);
-            ((ipw61c17ag)dataConnection).d = ((ipw61c17ag)this).d;
+            dataConnection = new DataConnection(this, socket, ((CoreBase)this).syncRoot);
+            ((ConnectionBase)dataConnection).d = ((ConnectionBase)this).d;
             dataConnection.ci = ci;
             dataConnection.ag(bf());
-            dataConnection.aq();
+            dataConnection.Connect();
             break;
           }
           catch (j2cs.SocketTimeoutException)
           {
-            lock (((ipw61c17aq)this).s)
+            lock (((CoreBase)this).syncRoot)
             {
-              bh();
-              if (base.f == null)
+              DoEvents();
+              if (base.replyLine == null)
               {
                 SendCommand(null, true);
               }
             }
           }
         }
-        if (base.f == null)
+        if (base.replyLine == null)
         {
           SendCommand(null, false);
         }
       }
-      catch (ipw61c17x componentError)
+      catch (EngineException componentError)
       {
         throw componentError;
       }
       catch (Exception otherError)
       {
-        throw new ipw61c17ak(700, j2cs.JavaString.Wrap(otherError.Message));
+        throw new FtpException(700, j2cs.JavaString.Wrap(otherError.Message));
       }
       finally
       {
@@ -748,38 +749,38 @@ namespace nsoftware.core
     }
 
     /// <summary>
-    /// With overwrite off, an existing local file named in base.g fails with 144 before anything is
-    /// sent. An empty remote file name fails with 146.
+    /// With overwrite off, an existing local file named in base.localFile fails with 144 before
+    /// anything is sent. An empty remote file name fails with 146.
     /// </summary>
-    private void Download()
+    private void DoDownload()
     {
-      if (!overwrite && base.g.Length() > 0 && (new j2cs.FilePath(j2cs.JavaString.Unwrap(base.g))).Exists())
+      if (!overwrite && base.localFile.Length() > 0 && (new j2cs.FilePath(j2cs.JavaString.Unwrap(base.localFile))).Exists())
       {
-        throw new ipw61c17ak(144);
+        throw new FtpException(144);
       }
       if (remoteFile.Length() == 0)
       {
-        throw new ipw61c17ak(146);
+        throw new FtpException(146);
       }
       OpenDataConnection(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("RETR "), remoteFile));
-      dataConnection.g = base.g;
+      dataConnection.localFile = base.localFile;
       try
       {
         // A start byte that does not parse as an int is ignored, and the transfer offset keeps its
         // default.
-        dataConnection.fr = Int32.Parse(j2cs.JavaString.Unwrap(startByte));
+        dataConnection.receivedBytes = Int32.Parse(j2cs.JavaString.Unwrap(startByte));
       }
       catch (Exception)
       {
       }
-      dataConnection.b(65536);
+      dataConnection.SetReceiveBufferSize(65536);
       dataConnection.j(65536);
       try
       {
-        dataConnection.e();
-        if (dataConnection.fs != null)
+        dataConnection.ReceiveTransfer();
+        if (dataConnection.transferError != null)
         {
-          throw dataConnection.fs;
+          throw dataConnection.transferError;
         }
       }
       finally
@@ -789,7 +790,7 @@ namespace nsoftware.core
       }
     }
 
-    private void Upload(int operation)
+    private void DoUpload(int operation)
     {
       j2cs.JavaString command = null;
       // STOU takes no file name, so it is the only upload allowed with an empty remote file.
@@ -801,7 +802,7 @@ namespace nsoftware.core
       {
         if (remoteFile.Length() == 0)
         {
-          throw new ipw61c17ak(146);
+          throw new FtpException(146);
         }
         if (operation == 5)
         {
@@ -813,65 +814,65 @@ namespace nsoftware.core
         }
       }
       OpenDataConnection(command);
-      dataConnection.g = base.g;
+      dataConnection.localFile = base.localFile;
       try
       {
-        dataConnection.l = Int32.Parse(j2cs.JavaString.Unwrap(startByte));
+        dataConnection.bytesSent = Int32.Parse(j2cs.JavaString.Unwrap(startByte));
       }
       catch (Exception)
       {
       }
-      q();
+      OnStartTransfer();
       try
       {
-        dataConnection.c(65536);
-        dataConnection.a(2, ga == 1);
+        dataConnection.SetSendBufferSize(65536);
+        dataConnection.SendFile(2, transferMode == 1);
       }
       finally
       {
         CloseDataConnection();
         SendCommand(null, false);
       }
-      aa();
+      OnEndTransfer();
     }
 
     private void CloseDataConnection()
     {
-      lock (((ipw61c17aq)this).s)
+      lock (((CoreBase)this).syncRoot)
       {
         if (dataConnection != null)
         {
           try
           {
-            ((ipw61c17i)dataConnection).a(false, false);
+            ((TcpConnection)dataConnection).SetConnected(false, false);
           }
-          catch (ipw61c17x)
+          catch (EngineException)
           {
           }
         }
       }
     }
 
-    private void ListDirectory(int operation)
+    private void DoListDirectory(int operation)
     {
-      bool wasBinary = ga == 2;
+      bool wasBinary = transferMode == 2;
       try
       {
-        // Listings are taken in ASCII type (h(1)). The type is switched back to binary afterwards
-        // only if it was binary before.
+        // Listings are taken in ASCII type (SetTransferMode(1)). The type is switched back to
+        // binary afterwards only if it was binary before.
         if (wasBinary)
         {
-          h(1);
+          SetTransferMode(1);
         }
         switch (operation)
         {
           case 8:
-            OpenDataConnection(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("NLST"), remoteFile.Length() > 0 ? j2cs.JavaString.Concat(j2cs.JavaString.Wrap(" "), remoteFile) : ipw61c17aq.d));
-            dataConnection.a(2);
+            OpenDataConnection(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("NLST"), remoteFile.Length() > 0 ? j2cs.JavaString.Concat(j2cs.JavaString.Wrap(" "), remoteFile) : CoreBase.EmptyText));
+            dataConnection.ReceiveLines(2);
             break;
           case 9:
-            OpenDataConnection(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("LIST"), remoteFile.Length() > 0 ? j2cs.JavaString.Concat(j2cs.JavaString.Wrap(" "), remoteFile) : ipw61c17aq.d));
-            dataConnection.a(3);
+            OpenDataConnection(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("LIST"), remoteFile.Length() > 0 ? j2cs.JavaString.Concat(j2cs.JavaString.Wrap(" "), remoteFile) : CoreBase.EmptyText));
+            dataConnection.ReceiveLines(3);
             break;
         }
       }
@@ -880,13 +881,13 @@ namespace nsoftware.core
         // A reply already starting with 4 or 5 was final, so reading again would block. Otherwise
         // the transfer's completion reply is read. The binary type is restored even after a
         // failure.
-        if (base.f == null || (!base.f.StartsWith("4") && !base.f.StartsWith("5")))
+        if (base.replyLine == null || (!base.replyLine.StartsWith("4") && !base.replyLine.StartsWith("5")))
         {
           SendCommand(null, false);
         }
         if (wasBinary)
         {
-          h(2);
+          SetTransferMode(2);
         }
       }
     }
@@ -895,12 +896,12 @@ namespace nsoftware.core
     /// Connects and reads the greeting only when not already connected. USER, PASS and ACCT are
     /// each sent only when non-empty, in that order. The stored transfer type is then re-sent.
     /// </summary>
-    private void Logon()
+    private void DoLogon()
     {
-      if (!a2())
+      if (!IsConnected())
       {
-        a(2, j2cs.JavaString.Wrap("Connecting to FTP server."));
-        aq();
+        OnPITrail(2, j2cs.JavaString.Wrap("Connecting to FTP server."));
+        Connect();
         SendCommand(null, false);
       }
       if (user.Length() > 0)
@@ -915,56 +916,56 @@ namespace nsoftware.core
       {
         SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("ACCT "), account), false);
       }
-      h(ga);
+      SetTransferMode(transferMode);
     }
 
-    public new void a(bool connected)
+    public new void SetConnected(bool connected)
     {
-      ((ipw61c17i)this).a(connected);
+      ((TcpConnection)this).SetConnected(connected);
       if (!connected)
       {
         CloseDataConnection();
       }
     }
 
-    private void Logoff()
+    private void DoLogoff()
     {
-      if (a2())
+      if (IsConnected())
       {
         try
         {
           // A failing QUIT is ignored. The connection is always dropped afterwards.
           try
           {
-            a(2, j2cs.JavaString.Wrap("Forcing disconnection from FTP server."));
+            OnPITrail(2, j2cs.JavaString.Wrap("Forcing disconnection from FTP server."));
             SendCommand(j2cs.JavaString.Wrap("QUIT"), false);
           }
-          catch (ipw61c17x)
+          catch (EngineException)
           {
           }
         }
         finally
         {
           base.e(null);
-          a(false);
+          SetConnected(false);
         }
       }
     }
 
-    internal override void d()
+    internal override void ReadLine()
     {
-      lock (((ipw61c17aq)this).s)
+      lock (((CoreBase)this).syncRoot)
       {
         // Waits, pumping events, while another reply read is in progress, so that two readers
         // never take lines from the same reply.
         while (readingReply)
         {
-          bh();
+          DoEvents();
         }
         try
         {
           readingReply = true;
-          base.d();
+          base.ReadLine();
         }
         finally
         {
@@ -973,15 +974,15 @@ namespace nsoftware.core
       }
     }
 
-    public void g(j2cs.JavaString command)
+    public void SendRawCommand(j2cs.JavaString command)
     {
-      rawCommand = command != null ? command : ipw61c17aq.d;
+      rawCommand = command != null ? command : CoreBase.EmptyText;
       Execute(18);
     }
 
     internal override void m()
     {
-      lock (((ipw61c17aq)this).s)
+      lock (((CoreBase)this).syncRoot)
       {
         base.m();
         if (dataConnection != null)
@@ -991,13 +992,13 @@ namespace nsoftware.core
       }
     }
 
-    public bool i()
+    public bool IsIdle()
     {
       bool result = currentOperation == 0;
       return result;
     }
 
-    public void g(int operation)
+    public void Run(int operation)
     {
       Execute(operation);
     }
@@ -1017,12 +1018,12 @@ namespace nsoftware.core
       else
       {
         int previousOperation = currentOperation;
-        ipw61c17x error;
-        lock (((ipw61c17aq)this).s)
+        EngineException error;
+        lock (((CoreBase)this).syncRoot)
         {
           if (operation == 1)
           {
-            if (!a2() || currentOperation == 0)
+            if (!IsConnected() || currentOperation == 0)
             {
               return;
             }
@@ -1034,7 +1035,7 @@ namespace nsoftware.core
           {
             if (operation != 14 && operation != 15 && operation != 1)
             {
-              throw new ipw61c17ak(143);
+              throw new FtpException(143);
             }
             if (currentOperation != 2 && currentOperation != 5 && currentOperation != 12 && currentOperation != 13 && currentOperation != 4 && currentOperation != 8 && currentOperation != 9)
             {
@@ -1045,13 +1046,13 @@ namespace nsoftware.core
           // Any operation other than logon (2), logoff (3) or abort (1) first logs on through a
           // nested Execute(2) when not connected. This runs before currentOperation is set, so the
           // nested call does not hit the busy check.
-          if (!a2() && operation != 2 && operation != 3 && operation != 1)
+          if (!IsConnected() && operation != 2 && operation != 3 && operation != 1)
           {
             Execute(2);
           }
           currentOperation = operation;
         }
-        lock (((ipw61c17aq)this).s)
+        lock (((CoreBase)this).syncRoot)
         {
           error = null;
           try
@@ -1059,21 +1060,21 @@ namespace nsoftware.core
             switch (operation)
             {
               case 1:
-                a();
+                CloseOtherConnections();
                 break;
               case 2:
-                Logon();
+                DoLogon();
                 break;
               case 3:
-                Logoff();
+                DoLogoff();
                 break;
               case 4:
-                Download();
+                DoDownload();
                 break;
               case 5:
               case 12:
               case 13:
-                Upload(operation);
+                DoUpload(operation);
                 break;
               case 6:
                 SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("DELE "), remoteFile), false);
@@ -1084,7 +1085,7 @@ namespace nsoftware.core
                 break;
               case 8:
               case 9:
-                ListDirectory(operation);
+                DoListDirectory(operation);
                 break;
               case 10:
                 SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("MKD "), remoteFile), false);
@@ -1123,7 +1124,7 @@ namespace nsoftware.core
                 break;
             }
           }
-          catch (ipw61c17x caught)
+          catch (EngineException caught)
           {
             error = caught;
           }
@@ -1133,15 +1134,15 @@ namespace nsoftware.core
           {
             CloseDataConnection();
           }
-          if (cg != null)
+          if (connectionError != null)
           {
-            error = cg;
+            error = connectionError;
           }
           // If an abort was flagged during this call, the aborted operation reports error 148. The
           // abort call itself reports nothing.
           if (currentOperation == 1)
           {
-            error = operation == 1 ? null : new ipw61c17ak(148);
+            error = operation == 1 ? null : new FtpException(148);
           }
           try
           {
@@ -1149,13 +1150,13 @@ namespace nsoftware.core
             {
               // Error 201 also tears down the control connection. A failure during that teardown
               // is dropped so the original error is the one thrown.
-              if (error.b() == 201)
+              if (error.GetCode() == 201)
               {
                 try
                 {
-                  ((ipw61c17i)this).a(false, true);
+                  ((TcpConnection)this).SetConnected(false, true);
                 }
-                catch (ipw61c17x)
+                catch (EngineException)
                 {
                 }
               }
@@ -1175,7 +1176,7 @@ namespace nsoftware.core
             {
               currentOperation = 0;
             }
-            y();
+            ClearTransferThread();
           }
         }
       }
@@ -1292,89 +1293,89 @@ namespace nsoftware.core
       result = nextLow < 65536 ? nextLow : lowest < 65536 ? lowest : 0;
       return result;
     }
-    public override void e(j2cs.JavaString text, int code, j2cs.JavaString description, j2cs.JavaString extra)
+    public override void OnConnectionStatus(j2cs.JavaString text, int code, j2cs.JavaString description, j2cs.JavaString extra)
     {
       if (events != null)
       {
-        events.a(text, code, description);
+        events.OnConnectionStatus(text, code, description);
       }
     }
 
-    public virtual void a(int direction, j2cs.JavaString message)
+    public virtual void OnPITrail(int direction, j2cs.JavaString message)
     {
-      lock (((ipw61c17aq)this).s)
+      lock (((CoreBase)this).syncRoot)
       {
-        // Events are suppressed once cg is set, so callbacks stop after a fatal error.
-        if (cg == null && events != null)
+        // Events are suppressed once connectionError is set, so callbacks stop after a fatal error.
+        if (connectionError == null && events != null)
         {
-          events.b(direction, message);
+          events.OnPITrail(direction, message);
         }
       }
     }
 
-    public virtual void q()
+    public virtual void OnStartTransfer()
     {
-      lock (((ipw61c17aq)this).s)
+      lock (((CoreBase)this).syncRoot)
       {
-        if (cg == null && events != null)
+        if (connectionError == null && events != null)
         {
-          events.b();
+          events.OnStartTransfer();
         }
       }
     }
 
-    public override void ar(long bytesTransferred, byte[] data)
+    public override void OnTransfer(long bytesTransferred, byte[] data)
     {
-      if (cg == null && events != null)
+      if (connectionError == null && events != null)
       {
-        events.a(bytesTransferred, data);
+        events.OnTransfer(bytesTransferred, data);
       }
     }
 
-    public virtual void aa()
+    public virtual void OnEndTransfer()
     {
-      lock (((ipw61c17aq)this).s)
+      lock (((CoreBase)this).syncRoot)
       {
-        if (cg == null && events != null)
+        if (connectionError == null && events != null)
         {
-          events.a();
+          events.OnEndTransfer();
         }
       }
     }
 
-    public virtual void a(j2cs.JavaString entry, j2cs.JavaString fileName, bool isDirectory, long fileSize, j2cs.JavaString fileTime)
+    public virtual void OnDirList(j2cs.JavaString entry, j2cs.JavaString fileName, bool isDirectory, long fileSize, j2cs.JavaString fileTime)
     {
-      if (cg == null && events != null)
+      if (connectionError == null && events != null)
       {
-        events.a(entry, fileName, isDirectory, fileSize, fileTime);
+        events.OnDirList(entry, fileName, isDirectory, fileSize, fileTime);
       }
     }
 
-    public override void al(ipw61c17x error)
+    public override void OnError(EngineException error)
     {
-      if (cg == null && events != null)
+      if (connectionError == null && events != null)
       {
         if (error != null)
         {
-          events.a(error.b(), error.an());
+          events.OnError(error.GetCode(), error.GetDescription());
         }
         else
         {
-          events.a(0, j2cs.JavaString.Wrap("OK"));
+          events.OnError(0, j2cs.JavaString.Wrap("OK"));
         }
       }
     }
 
-    public ipw61c17g(object owner, object context)
+    public FtpClient(object owner, object context)
         : base(owner, context)
     {
       rawCommand = j2cs.JavaString.Wrap("");
       currentOperation = 0;
-      ga = 0;
+      transferMode = 0;
       startByte = j2cs.JavaString.Wrap("0");
       passive = false;
       readingReply = false;
-      portRange = ipw61c17aq.d;
+      portRange = CoreBase.EmptyText;
       lastPort = 0;
       overwrite = true;
       reservedFlagA = false;
@@ -1383,41 +1384,41 @@ namespace nsoftware.core
       connectDataFirst = true;
       useRemoteHostForPassive = false;
       events = null;
-      if (owner is ipw61c17ad)
+      if (owner is IFtpEvents)
       {
-        events = (ipw61c17ad)owner;
+        events = (IFtpEvents)owner;
       }
       try
       {
         // The defaults (port 21 and 20480 for the two buffer values) are set individually, and
         // failures are ignored so construction still completes.
-        k(21);
+        SetRemotePort(21);
       }
-      catch (ipw61c17x)
+      catch (EngineException)
       {
       }
       try
       {
-        c(20480);
+        SetSendBufferSize(20480);
       }
-      catch (ipw61c17x)
+      catch (EngineException)
       {
       }
       try
       {
-        b(20480);
+        SetReceiveBufferSize(20480);
       }
-      catch (ipw61c17x)
+      catch (EngineException)
       {
       }
       ResetProperties();
-      base.d(ipw61c17aq.k);
+      base.SetLineTerminator(CoreBase.CrLfBytes);
       h(true);
     }
     private j2cs.JavaString rawCommand;
-    private ipw61c17ap dataConnection;
+    private DataConnection dataConnection;
     private int currentOperation;
-    internal int ga;
+    internal int transferMode;
     private j2cs.JavaString startByte;
     private bool passive;
     private j2cs.JavaString user;
@@ -1437,11 +1438,11 @@ namespace nsoftware.core
     private bool useEpsv;
     private bool connectDataFirst;
     private bool useRemoteHostForPassive;
-    private ipw61c17ad events;
+    private IFtpEvents events;
 
-    protected internal static byte[] ft = ipw61c17e.a(j2cs.JavaString.Wrap("220"));
-    protected internal static byte[] fu = ipw61c17e.a(j2cs.JavaString.Wrap("234"));
-    protected internal static byte[] fv = ipw61c17e.a(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("AUTH TLS"), ipw61c17aq.g));
-    protected internal static byte[] fw = ipw61c17e.a(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("AUTH SSL"), ipw61c17aq.g));
+    protected internal static byte[] ServiceReadyCode = Latin1Text.ToBytes(j2cs.JavaString.Wrap("220"));
+    protected internal static byte[] AuthAcceptedCode = Latin1Text.ToBytes(j2cs.JavaString.Wrap("234"));
+    protected internal static byte[] AuthTlsCommand = Latin1Text.ToBytes(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("AUTH TLS"), CoreBase.CrLfText));
+    protected internal static byte[] AuthSslCommand = Latin1Text.ToBytes(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("AUTH SSL"), CoreBase.CrLfText));
   }
 }

@@ -7,14 +7,14 @@ namespace nsoftware.core
 	/// Runs one blocking Socket.Send for a queued asynchronous send, then marks the result complete
 	/// and invokes the callback.
 	/// </summary>
-	internal class ipw61c17ar:ipw61c17l
+	internal class QueuedSend:QueuedSocketCall
 	{
-		private ipw61c17m result;
+		private SendResult result;
 		byte[] buffer;
 		int offset;
 		int size;
 		SocketFlags flags;
-		internal ipw61c17ar(Socket socket, byte[] data, int start, int length, SocketFlags socketFlags, AsyncCallback callback, ipw61c17m asyncResult):base(socket, callback)
+		internal QueuedSend(Socket socket, byte[] data, int start, int length, SocketFlags socketFlags, AsyncCallback callback, SendResult asyncResult):base(socket, callback)
 		{
 			result = asyncResult;
 			buffer = data;
@@ -22,20 +22,20 @@ namespace nsoftware.core
 			size = length;
 			flags = socketFlags;
 		}
-		internal void a()
+		internal void Run()
 		{
 			try
 			{
-				result.a = base.a.Send(buffer, offset, size, flags);
+				result.count = base.socket.Send(buffer, offset, size, flags);
 			}
 			catch (Exception ex)
 			{
 				// A failed send is stored on the result rather than thrown, so the callback still
 				// runs.
-				result.b = ex;
+				result.error = ex;
 			}
-			result.c = true;
-			base.b.Invoke(result);
+			result.completed = true;
+			base.callback.Invoke(result);
 		}
 	}
 }

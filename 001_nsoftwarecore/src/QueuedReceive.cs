@@ -7,14 +7,14 @@ namespace nsoftware.core
 	/// Runs one blocking Socket.Receive for a queued asynchronous receive, then completes the
 	/// result.
 	/// </summary>
-	internal class ipw61c17an:ipw61c17l
+	internal class QueuedReceive:QueuedSocketCall
 	{
-		private ipw61c17q result;
+		private ReceiveResult result;
 		byte[] buffer;
 		int offset;
 		int size;
 		SocketFlags flags;
-		internal ipw61c17an(Socket socket, byte[] data, int start, int length, SocketFlags socketFlags, AsyncCallback callback, ipw61c17q asyncResult):base(socket, callback)
+		internal QueuedReceive(Socket socket, byte[] data, int start, int length, SocketFlags socketFlags, AsyncCallback callback, ReceiveResult asyncResult):base(socket, callback)
 		{
 			result = asyncResult;
 			buffer = data;
@@ -22,20 +22,20 @@ namespace nsoftware.core
 			size = length;
 			flags = socketFlags;
 		}
-		internal void a()
+		internal void Run()
 		{
 			try
 			{
-				result.a = base.a.Receive(buffer, offset, size, flags);
+				result.count = base.socket.Receive(buffer, offset, size, flags);
 			}
 			catch (Exception ex)
 			{
 				// Receive errors are kept on the result so the callback always fires; the byte
 				// count stays unset.
-				result.b = ex;
+				result.error = ex;
 			}
-			result.c = true;
-			base.b.Invoke(result);
+			result.completed = true;
+			base.callback.Invoke(result);
 		}
 	}
 }

@@ -4,9 +4,9 @@ namespace nsoftware.core
 	/// Transfer error carrying a numeric code and message, e.g. 303 open failure, 304 write
 	/// failure, 305 read failure.
 	/// </summary>
-	internal class ipw61c17b:ipw61c17x
+	internal class TransferException:EngineException
 	{
-		internal ipw61c17b(int code, j2cs.JavaString message):base(code, message)
+		internal TransferException(int code, j2cs.JavaString message):base(code, message)
 		{
 		}
 	}

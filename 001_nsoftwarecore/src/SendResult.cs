@@ -3,7 +3,7 @@ namespace nsoftware.core
 	/// <summary>
 	/// The result of a send run on the thread pool; the same fields as a receive result.
 	/// </summary>
-	internal class ipw61c17m:ipw61c17q
+	internal class SendResult:ReceiveResult
 	{
 	}
 }

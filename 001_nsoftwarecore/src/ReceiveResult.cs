@@ -4,13 +4,13 @@ using System.Threading;
 namespace nsoftware.core
 {
 	/// <summary>
-	/// The result of a receive run on the thread pool: byte count a, error b, completed c.
+	/// The result of a receive run on the thread pool: byte count, error and completion.
 	/// </summary>
-	internal class ipw61c17q:IAsyncResult
+	internal class ReceiveResult:IAsyncResult
 	{
-		internal int a;
-		internal Exception b;
-		internal bool c;
+		internal int count;
+		internal Exception error;
+		internal bool completed;
 		public object AsyncState
 		{
 			get
@@ -37,7 +37,7 @@ namespace nsoftware.core
 		{
 			get
 			{
-				return c;
+				return completed;
 			}
 		}
 	}

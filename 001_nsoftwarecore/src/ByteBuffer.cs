@@ -5,40 +5,40 @@ namespace nsoftware.core
 	/// <summary>
 	/// A growing byte buffer from which whole lines are taken.
 	/// </summary>
-	internal class ipw61c17o
+	internal class ByteBuffer
 	{
 		private readonly List<byte> bytes = new List<byte>();
-		public int a()
+		public int Count()
 		{
 			return bytes.Count;
 		}
-		public void a(int start, int count)
+		public void Remove(int start, int count)
 		{
 			bytes.RemoveRange(start, count);
 		}
-		public void b()
+		public void Clear()
 		{
 			bytes.Clear();
 		}
-		public void b(byte[] data)
+		public void Append(byte[] data)
 		{
 			bytes.AddRange(data);
 		}
 		/// <summary>
 		/// Appends a line terminator.
 		/// </summary>
-		public void d(byte[] terminator)
+		public void AppendTerminator(byte[] terminator)
 		{
 			bytes.AddRange(terminator);
 		}
-		public byte[] c()
+		public byte[] ToArray()
 		{
 			return bytes.ToArray();
 		}
 		/// <summary>
 		/// The index of the first occurrence of pattern, or -1.
 		/// </summary>
-		public int c(byte[] pattern)
+		public int IndexOf(byte[] pattern)
 		{
 			for (int start = 0; start + pattern.Length <= bytes.Count; start++)
 			{

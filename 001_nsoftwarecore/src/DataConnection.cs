@@ -5,49 +5,49 @@ using System.Threading;
 
 namespace nsoftware.core
 {
-	internal class ipw61c17ap:ipw61c17ah
+	internal class DataConnection:TransferConnection
 	{
 		private bool writeToFile;
 		private int mode = 0;
-		internal long fr;
-		internal bool d;
-		private ipw61c17g owner;
-		internal ipw61c17x fs = null;
-		internal ipw61c17ap(ipw61c17g client, object context):base(null, context)
+		internal long receivedBytes;
+		internal bool connectEnded;
+		private FtpClient owner;
+		internal EngineException transferError = null;
+		internal DataConnection(FtpClient client, object context):base(null, context)
 		{
 			owner = client;
-			this.ah(((ipw61c17ag)client).c);
-			this.c();
+			this.SetTimeout(((ConnectionBase)client).timeoutSeconds);
+			this.SetRecordFileNames();
 		}
-		internal ipw61c17ap(ipw61c17g client, Socket socket, object context):base(null, socket, context)
+		internal DataConnection(FtpClient client, Socket socket, object context):base(null, socket, context)
 		{
 			owner = client;
 			try
 			{
-				this.z(j2cs.JavaString.Wrap("MustUseThreadPool=true"));
+				this.Config(j2cs.JavaString.Wrap("MustUseThreadPool=true"));
 			}
 			catch (Exception)
 			{
 			}
-			this.ah(((ipw61c17ag)client).c);
-			this.c();
+			this.SetTimeout(((ConnectionBase)client).timeoutSeconds);
+			this.SetRecordFileNames();
 		}
 		internal  override void ao()
 		{
 			base.ao();
 			owner.ao();
 		}
-		internal void c()
+		internal void SetRecordFileNames()
 		{
-			if (((ipw61c17i)owner).r.ea == null)
+			if (((TcpConnection)owner).recordSettings.recordFiles == null)
 			{
 				return;
 			}
 			StringBuilder files = new StringBuilder();
-			string[] names = ((ipw61c17i)owner).r.ea.g;
+			string[] names = ((TcpConnection)owner).recordSettings.recordFiles.names;
 			string first = names[0];
-			ipw61c17a settings = ((ipw61c17i)owner).r.ea;
-			int count = settings.ev = (settings.ev + 1);
+			RecordFiles settings = ((TcpConnection)owner).recordSettings.recordFiles;
+			int count = settings.count = (settings.count + 1);
 			// Inserts ".DATA" plus a running count before the last dot of the first name, e.g.
 			// "log.txt" with count 3 becomes "log.DATA3.txt"; a name with no dot gets it at the end.
 			int dot = first.LastIndexOf('.');
@@ -56,77 +56,78 @@ namespace nsoftware.core
 			{
 				files.Append(';').Append(names[index]);
 			}
-			((ipw61c17i)this).r.c(files.ToString());
+			((TcpConnection)this).recordSettings.SetFileNames(files.ToString());
 		}
-		private void finishTransfer()
+		private void FinishTransfer()
 		{
-			this.au();
-			owner.aa();
+			this.ReceiveUntilClosed();
+			owner.OnEndTransfer();
 		}
-		private void runTransfer()
+		private void RunTransfer()
 		{
 			try
 			{
-				lock (((ipw61c17aq)this).s)
+				lock (((CoreBase)this).syncRoot)
 				{
-					((ipw61c17ag)this).a(System.Threading.Thread.CurrentThread);
+					((ConnectionBase)this).SetTransferThread(System.Threading.Thread.CurrentThread);
 				}
 				// Receiving is turned on before the owner starts, so no data is missed.
-				this.i(true);
-				owner.q();
-				this.finishTransfer();
+				this.SetReceiving(true);
+				owner.OnStartTransfer();
+				this.FinishTransfer();
 			}
 			finally
 			{
-				lock (((ipw61c17aq)this).s)
+				lock (((CoreBase)this).syncRoot)
 				{
 					// Runs under the lock even when the transfer throws.
-					this.y();
+					this.ClearTransferThread();
 				}
 			}
 		}
-		internal void e()
+		internal void ReceiveTransfer()
 		{
 			try
 			{
 				// An empty local file name means data goes to the owner instead of a file.
-				writeToFile = !(g.Length() == 0);
+				writeToFile = !(localFile.Length() == 0);
 				if (writeToFile)
 				{
 					try
 					{
-						((ipw61c17ah)this).a(fr);
+						((TransferConnection)this).OpenOutputFile(receivedBytes);
 					}
-					catch (ipw61c17x ex)
+					catch (EngineException ex)
 					{
 						// An open failure is recorded and reported but the transfer still runs, so
 						// data is drained and discarded.
-						fs = ex;
-						owner.al(fs);
+						transferError = ex;
+						owner.OnError(transferError);
 					}
 				}
 				mode = 1;
-				// Owner setting ga of 1 selects line splitting; otherwise chunks arrive unsplit.
-				base.d((owner.ga == 1) ? ipw61c17aq.k : ipw61c17aq.b);
-				this.runTransfer();
+				// Owner transfer mode 1 (ASCII) selects line splitting; otherwise chunks arrive
+				// unsplit.
+				base.SetLineTerminator((owner.transferMode == 1) ? CoreBase.CrLfBytes : CoreBase.EmptyBytes);
+				this.RunTransfer();
 			}
 			finally
 			{
-				this.ar();
+				this.CloseOutputFile();
 			}
 		}
-		internal void a(int transferMode)
+		internal void ReceiveLines(int transferMode)
 		{
 			mode = transferMode;
-			base.d(ipw61c17aq.k);
-			this.runTransfer();
+			base.SetLineTerminator(CoreBase.CrLfBytes);
+			this.RunTransfer();
 		}
-		public override void ap(ipw61c17x error)
+		public override void OnConnected(EngineException error)
 		{
-			d = true;
-			base.ap(error);
+			connectEnded = true;
+			base.OnConnected(error);
 		}
-		public override void aq(byte[] data, bool lineEnd)
+		public override void OnDataIn(byte[] data, bool lineEnd)
 		{
 			switch (mode)
 			{
@@ -136,53 +137,53 @@ namespace nsoftware.core
 			{
 				// Counts every received byte, even after a file error, so the total matches the
 				// stream.
-				fr += data.Length;
+				receivedBytes += data.Length;
 				try
 				{
-					if (fs != null)
+					if (transferError != null)
 					{
 						break;
 					}
 					if (writeToFile)
 					{
-						this.a(data, lineEnd ? ipw61c17aq.n : ipw61c17aq.b);
+						this.WriteToFile(data, lineEnd ? CoreBase.NewLineBytes : CoreBase.EmptyBytes);
 						if (lineEnd)
 						{
 							// Line terminators are written back to the file and included in the
 							// byte total.
-							fr += ipw61c17aq.k.Length;
+							receivedBytes += CoreBase.CrLfBytes.Length;
 						}
-						owner.ar(fr, ipw61c17aq.b);
+						owner.OnTransfer(receivedBytes, CoreBase.EmptyBytes);
 					}
 					else
 					{
-						owner.ar(fr, data);
+						owner.OnTransfer(receivedBytes, data);
 						if (lineEnd)
 						{
-							fr += ipw61c17aq.k.Length;
-							owner.ar(fr, ipw61c17aq.k);
+							receivedBytes += CoreBase.CrLfBytes.Length;
+							owner.OnTransfer(receivedBytes, CoreBase.CrLfBytes);
 						}
 					}
 				}
-				catch (ipw61c17x ex)
+				catch (EngineException ex)
 				{
-					fs = ex;
-					owner.al(fs);
+					transferError = ex;
+					owner.OnError(transferError);
 				}
 				break;
 			}
 			case 2:
 			{
-				j2cs.JavaString entry = q.f(data);
-				owner.a(entry, entry, false, 0L, ipw61c17aq.d);
+				j2cs.JavaString entry = Utf8Text.ToText(data);
+				owner.OnDirList(entry, entry, false, 0L, CoreBase.EmptyText);
 				break;
 			}
 			case 3:
-				this.a(q.f(data));
+				this.ParseListLine(Utf8Text.ToText(data));
 				break;
 			}
 		}
-		internal void a(j2cs.JavaString line)
+		internal void ParseListLine(j2cs.JavaString line)
 		{
 			// Skips the "total" summary line of Unix listings.
 			if (line.StartsWith("total"))
@@ -259,16 +260,16 @@ namespace nsoftware.core
 					fileTime = j2cs.JavaString.Concat(fileTime, j2cs.JavaString.Concat(j2cs.JavaString.Wrap(" "), tokens.NextToken()));
 				}
 				// The name is the rest of the line, so names with spaces stay whole.
-				fileName = j2cs.JavaString.Concat(tokens.NextToken(), tokens.HasMoreElements() ? tokens.NextToken(j2cs.JavaString.Wrap("")) : ipw61c17aq.d);
+				fileName = j2cs.JavaString.Concat(tokens.NextToken(), tokens.HasMoreElements() ? tokens.NextToken(j2cs.JavaString.Wrap("")) : CoreBase.EmptyText);
 			}
 			catch (Exception)
 			{
 			}
-			owner.a(line, fileName, isDir, fileSize, fileTime);
+			owner.OnDirList(line, fileName, isDir, fileSize, fileTime);
 		}
-		public override void ar(long total, byte[] data)
+		public override void OnTransfer(long total, byte[] data)
 		{
-			owner.ar(total, ipw61c17aq.b);
+			owner.OnTransfer(total, CoreBase.EmptyBytes);
 		}
 	}
 }
