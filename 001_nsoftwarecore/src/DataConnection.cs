@@ -16,7 +16,7 @@ namespace nsoftware.core
 		internal DataConnection(FtpClient client, object context):base(null, context)
 		{
 			owner = client;
-			this.SetTimeout(((ConnectionBase)client).timeoutSeconds);
+			this.SetTimeout(client.timeoutSeconds);
 			this.SetRecordFileNames();
 		}
 		internal DataConnection(FtpClient client, Socket socket, object context):base(null, socket, context)
@@ -29,7 +29,7 @@ namespace nsoftware.core
 			catch (Exception)
 			{
 			}
-			this.SetTimeout(((ConnectionBase)client).timeoutSeconds);
+			this.SetTimeout(client.timeoutSeconds);
 			this.SetRecordFileNames();
 		}
 		internal  override void ao()
@@ -39,14 +39,14 @@ namespace nsoftware.core
 		}
 		internal void SetRecordFileNames()
 		{
-			if (((TcpConnection)owner).recordSettings.recordFiles == null)
+			if (owner.recordSettings.recordFiles == null)
 			{
 				return;
 			}
 			StringBuilder files = new StringBuilder();
-			string[] names = ((TcpConnection)owner).recordSettings.recordFiles.names;
+			string[] names = owner.recordSettings.recordFiles.names;
 			string first = names[0];
-			RecordFiles settings = ((TcpConnection)owner).recordSettings.recordFiles;
+			RecordFiles settings = owner.recordSettings.recordFiles;
 			int count = settings.count = (settings.count + 1);
 			// Inserts ".DATA" plus a running count before the last dot of the first name, e.g.
 			// "log.txt" with count 3 becomes "log.DATA3.txt"; a name with no dot gets it at the end.
@@ -56,7 +56,7 @@ namespace nsoftware.core
 			{
 				files.Append(';').Append(names[index]);
 			}
-			((TcpConnection)this).recordSettings.SetFileNames(files.ToString());
+			recordSettings.SetFileNames(files.ToString());
 		}
 		private void FinishTransfer()
 		{
@@ -67,9 +67,9 @@ namespace nsoftware.core
 		{
 			try
 			{
-				lock (((CoreBase)this).syncRoot)
+				lock (syncRoot)
 				{
-					((ConnectionBase)this).SetTransferThread(System.Threading.Thread.CurrentThread);
+					SetTransferThread(System.Threading.Thread.CurrentThread);
 				}
 				// Receiving is turned on before the owner starts, so no data is missed.
 				this.SetReceiving(true);
@@ -78,7 +78,7 @@ namespace nsoftware.core
 			}
 			finally
 			{
-				lock (((CoreBase)this).syncRoot)
+				lock (syncRoot)
 				{
 					// Runs under the lock even when the transfer throws.
 					this.ClearTransferThread();
@@ -95,7 +95,7 @@ namespace nsoftware.core
 				{
 					try
 					{
-						((TransferConnection)this).OpenOutputFile(receivedBytes);
+						OpenOutputFile(receivedBytes);
 					}
 					catch (EngineException ex)
 					{

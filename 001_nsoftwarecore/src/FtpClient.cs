@@ -144,8 +144,7 @@ namespace nsoftware.core
     }
     private bool GetConnectDataFirst()
     {
-      bool result = connectDataFirst;
-      return result;
+      return connectDataFirst;
     }
     private void SetConnectDataFirst(bool value)
     {
@@ -155,9 +154,9 @@ namespace nsoftware.core
     /// Changes to these values are applied to both the open data connection and the control
     /// connection, under the shared lock.
     /// </summary>
-    public new void SetAllTimeouts(int value)
+    public void SetAllTimeouts(int value)
     {
-      lock (((CoreBase)this).syncRoot)
+      lock (syncRoot)
       {
         if (dataConnection != null)
         {
@@ -169,7 +168,7 @@ namespace nsoftware.core
 
     public override void SetReceiveBufferSize(int value)
     {
-      lock (((CoreBase)this).syncRoot)
+      lock (syncRoot)
       {
         base.SetReceiveBufferSize(value);
         if (dataConnection != null)
@@ -181,7 +180,7 @@ namespace nsoftware.core
 
     public override void SetSendBufferSize(int value)
     {
-      lock (((CoreBase)this).syncRoot)
+      lock (syncRoot)
       {
         base.SetSendBufferSize(value);
         if (dataConnection != null)
@@ -196,15 +195,14 @@ namespace nsoftware.core
       user = password = account = base.localFile = remotePath = remoteFile = reservedValue = CoreBase.EmptyText;
     }
 
-    public new void SetOverwrite(bool value)
+    public void SetOverwrite(bool value)
     {
       overwrite = value;
     }
 
-    public new bool GetOverwrite()
+    public bool GetOverwrite()
     {
-      bool result = overwrite;
-      return result;
+      return overwrite;
     }
 
     /// <summary>
@@ -296,8 +294,7 @@ namespace nsoftware.core
 
     public j2cs.JavaString GetUser()
     {
-      j2cs.JavaString result = user;
-      return result;
+      return user;
     }
 
     public void SetPassword(j2cs.JavaString value)
@@ -307,8 +304,7 @@ namespace nsoftware.core
 
     public j2cs.JavaString GetPassword()
     {
-      j2cs.JavaString result = password;
-      return result;
+      return password;
     }
 
     public void SetAccount(j2cs.JavaString value)
@@ -318,13 +314,12 @@ namespace nsoftware.core
 
     public j2cs.JavaString GetAccount()
     {
-      j2cs.JavaString result = account;
-      return result;
+      return account;
     }
 
     public void SetRemotePath(j2cs.JavaString value)
     {
-      lock (((CoreBase)this).syncRoot)
+      lock (syncRoot)
       {
         remotePath = value != null ? value : CoreBase.EmptyText;
         if (IsConnected())
@@ -338,7 +333,7 @@ namespace nsoftware.core
     {
       int start, end;
       j2cs.JavaString result;
-      lock (((CoreBase)this).syncRoot)
+      lock (syncRoot)
       {
         if (IsConnected())
         {
@@ -368,8 +363,7 @@ namespace nsoftware.core
 
     public j2cs.JavaString GetRemoteFile()
     {
-      j2cs.JavaString result = remoteFile;
-      return result;
+      return remoteFile;
     }
 
     private j2cs.JavaString FormatModificationTime(j2cs.JavaString timestamp)
@@ -378,14 +372,13 @@ namespace nsoftware.core
       // unspecified kind, which ToLocalTime treats as UTC. Any parse failure in
       // GetModificationTime() yields an empty result.
       DateTime time = new DateTime(Int32.Parse(timestamp.Substring(0, 4)), Int32.Parse(timestamp.Substring(4, 6)), Int32.Parse(timestamp.Substring(6, 8)), Int32.Parse(timestamp.Substring(8, 10)), Int32.Parse(timestamp.Substring(10, 12)), Int32.Parse(timestamp.Substring(12, 14)));
-      j2cs.JavaString result = j2cs.JavaString.Wrap(time.ToLocalTime().ToString());
-      return result;
+      return j2cs.JavaString.Wrap(time.ToLocalTime().ToString());
     }
 
     public j2cs.JavaString GetModificationTime()
     {
       j2cs.JavaString result;
-      lock (((CoreBase)this).syncRoot)
+      lock (syncRoot)
       {
         try
         {
@@ -403,7 +396,7 @@ namespace nsoftware.core
     public int GetFileSize()
     {
       int result;
-      lock (((CoreBase)this).syncRoot)
+      lock (syncRoot)
       {
         try
         {
@@ -427,13 +420,12 @@ namespace nsoftware.core
 
     public bool GetPassive()
     {
-      bool result = passive;
-      return result;
+      return passive;
     }
 
     public void SetTransferMode(int mode)
     {
-      lock (((CoreBase)this).syncRoot)
+      lock (syncRoot)
       {
         // The TYPE command is sent only while connected. The mode is stored either way and applied
         // at the next logon.
@@ -454,14 +446,12 @@ namespace nsoftware.core
 
     public int GetTransferMode()
     {
-      int result = transferMode;
-      return result;
+      return transferMode;
     }
 
     public j2cs.JavaString GetStartByte()
     {
-      j2cs.JavaString result = startByte;
-      return result;
+      return startByte;
     }
 
     public void SetStartByte(j2cs.JavaString value)
@@ -472,8 +462,7 @@ namespace nsoftware.core
 
     public j2cs.JavaString GetPortRange()
     {
-      j2cs.JavaString result = portRange;
-      return result;
+      return portRange;
     }
 
     public void SetPortRange(j2cs.JavaString value)
@@ -546,8 +535,8 @@ namespace nsoftware.core
           throw new FtpException(141);
         }
       }
-      dataConnection = new DataConnection(this, ((CoreBase)this).syncRoot);
-      ((ConnectionBase)dataConnection).d = ((ConnectionBase)this).d;
+      dataConnection = new DataConnection(this, syncRoot);
+      dataConnection.d = d;
       dataConnection.ci = ci;
       dataConnection.ag(bf());
       dataConnection.SetLocalHost(GetLocalHost());
@@ -580,7 +569,7 @@ namespace nsoftware.core
       try
       {
         dataConnection.SetReceiving(false);
-        ((TcpConnection)dataConnection).SetConnected(true, false);
+        dataConnection.SetConnected(true, false);
         base.replyLine = null;
         if (connectDataFirst)
         {
@@ -666,7 +655,7 @@ namespace nsoftware.core
           portArgument.Append(j2cs.JavaString.Unwrap(j2cs.JavaString.Concat(octets.NextToken(), j2cs.JavaString.Wrap(","))));
         }
         int listenPort = listener.GetLocalPort();
-        portArgument.Append((object)(listenPort / 256)).Append(",").Append((object)(listenPort % 256));
+        portArgument.Append(listenPort / 256).Append(",").Append(listenPort % 256);
         SendCommand(j2cs.JavaString.Concat(j2cs.JavaString.Wrap("PORT "), portArgument.ToJavaString()), false);
         if (currentOperation == 5 || currentOperation == 4)
         {
@@ -687,8 +676,8 @@ namespace nsoftware.core
           try
           {
             System.Net.Sockets.Socket socket = listener.Accept();
-            dataConnection = new DataConnection(this, socket, ((CoreBase)this).syncRoot);
-            ((ConnectionBase)dataConnection).d = ((ConnectionBase)this).d;
+            dataConnection = new DataConnection(this, socket, syncRoot);
+            dataConnection.d = d;
             dataConnection.ci = ci;
             dataConnection.ag(bf());
             dataConnection.Connect();
@@ -696,7 +685,7 @@ namespace nsoftware.core
           }
           catch (j2cs.SocketTimeoutException)
           {
-            lock (((CoreBase)this).syncRoot)
+            lock (syncRoot)
             {
               DoEvents();
               if (base.replyLine == null)
@@ -838,13 +827,13 @@ namespace nsoftware.core
 
     private void CloseDataConnection()
     {
-      lock (((CoreBase)this).syncRoot)
+      lock (syncRoot)
       {
         if (dataConnection != null)
         {
           try
           {
-            ((TcpConnection)dataConnection).SetConnected(false, false);
+            dataConnection.SetConnected(false, false);
           }
           catch (EngineException)
           {
@@ -954,7 +943,7 @@ namespace nsoftware.core
 
     internal override void ReadLine()
     {
-      lock (((CoreBase)this).syncRoot)
+      lock (syncRoot)
       {
         // Waits, pumping events, while another reply read is in progress, so that two readers
         // never take lines from the same reply.
@@ -982,7 +971,7 @@ namespace nsoftware.core
 
     internal override void m()
     {
-      lock (((CoreBase)this).syncRoot)
+      lock (syncRoot)
       {
         base.m();
         if (dataConnection != null)
@@ -994,8 +983,7 @@ namespace nsoftware.core
 
     public bool IsIdle()
     {
-      bool result = currentOperation == 0;
-      return result;
+      return currentOperation == 0;
     }
 
     public void Run(int operation)
@@ -1019,7 +1007,7 @@ namespace nsoftware.core
       {
         int previousOperation = currentOperation;
         EngineException error;
-        lock (((CoreBase)this).syncRoot)
+        lock (syncRoot)
         {
           if (operation == 1)
           {
@@ -1052,7 +1040,7 @@ namespace nsoftware.core
           }
           currentOperation = operation;
         }
-        lock (((CoreBase)this).syncRoot)
+        lock (syncRoot)
         {
           error = null;
           try
@@ -1154,7 +1142,7 @@ namespace nsoftware.core
               {
                 try
                 {
-                  ((TcpConnection)this).SetConnected(false, true);
+                  SetConnected(false, true);
                 }
                 catch (EngineException)
                 {
@@ -1226,8 +1214,7 @@ namespace nsoftware.core
         }
         count += high - low + 1;
       }
-      int result = count;
-      return result;
+      return count;
     }
     /// <summary>
     /// Returns the port after current within the list. If current is not inside any range, it
@@ -1241,7 +1228,7 @@ namespace nsoftware.core
       int nextLow = 65536;
       int lowest = 65536;
       j2cs.JavaString range;
-      int low, high, dash, result;
+      int low, high, dash;
       while (tokens.HasMoreTokens())
       {
         range = tokens.NextToken().Trim();
@@ -1290,8 +1277,7 @@ namespace nsoftware.core
           lowest = low;
         }
       }
-      result = nextLow < 65536 ? nextLow : lowest < 65536 ? lowest : 0;
-      return result;
+      return nextLow < 65536 ? nextLow : lowest < 65536 ? lowest : 0;
     }
     public override void OnConnectionStatus(j2cs.JavaString text, int code, j2cs.JavaString description, j2cs.JavaString extra)
     {
@@ -1303,7 +1289,7 @@ namespace nsoftware.core
 
     public virtual void OnPITrail(int direction, j2cs.JavaString message)
     {
-      lock (((CoreBase)this).syncRoot)
+      lock (syncRoot)
       {
         // Events are suppressed once connectionError is set, so callbacks stop after a fatal error.
         if (connectionError == null && events != null)
@@ -1315,7 +1301,7 @@ namespace nsoftware.core
 
     public virtual void OnStartTransfer()
     {
-      lock (((CoreBase)this).syncRoot)
+      lock (syncRoot)
       {
         if (connectionError == null && events != null)
         {
@@ -1334,7 +1320,7 @@ namespace nsoftware.core
 
     public virtual void OnEndTransfer()
     {
-      lock (((CoreBase)this).syncRoot)
+      lock (syncRoot)
       {
         if (connectionError == null && events != null)
         {

@@ -5,7 +5,7 @@ namespace nsoftware.core
 		internal FtpException(int code, j2cs.JavaString message):base(code, message)
 		{
 		}
-		internal FtpException(int code):base(code, (j2cs.JavaString)null)
+		internal FtpException(int code):base(code, null)
 		{
 		}
 		/// <summary>

@@ -494,7 +494,7 @@ namespace nsoftware.core
 		}
 		internal void ClearTransferThread()
 		{
-			SetTransferThread((Thread)null);
+			SetTransferThread(null);
 		}
 		internal void e(object value)
 		{

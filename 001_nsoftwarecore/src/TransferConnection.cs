@@ -42,9 +42,9 @@ namespace nsoftware.core
 		{
 			// Reports 0 when the stored timeout is the no-timeout marker, undoing the mapping in
 			// SetTimeout.
-			return ((base.GetTimeout() == 2147483) ? 0 : ((ConnectionBase)this).timeoutSeconds);
+			return ((base.GetTimeout() == 2147483) ? 0 : timeoutSeconds);
 		}
-		internal TransferConnection(object component, object context):this(component, (Socket)null, context)
+		internal TransferConnection(object component, object context):this(component, null, context)
 		{
 		}
 		internal TransferConnection(object component, Socket socket, object context):base(component, socket, context)
@@ -83,7 +83,7 @@ namespace nsoftware.core
 		}
 		internal void WriteLine(j2cs.JavaString line)
 		{
-			this.WriteLine(line, (j2cs.OutputStream)null);
+			this.WriteLine(line, null);
 		}
 		internal void WriteLine(j2cs.JavaString line, j2cs.OutputStream stream)
 		{
@@ -110,7 +110,7 @@ namespace nsoftware.core
 				catch (IOException ex)
 				{
 					// Stream write failures surface as error 304 with the IO message.
-					throw new TransferException(304, j2cs.JavaString.Wrap(((Exception)ex).Message));
+					throw new TransferException(304, j2cs.JavaString.Wrap(ex.Message));
 				}
 			}
 			else
@@ -189,7 +189,7 @@ namespace nsoftware.core
 				j2cs.RandomAccessFile inputFile = new j2cs.RandomAccessFile(localFile, j2cs.JavaString.Wrap("r"));
 				// Upload resumes from bytesSent, the byte count already sent.
 				inputFile.Seek(bytesSent);
-				this.SendFile(inputFile, mode, (j2cs.FileOutputStream)null);
+				this.SendFile(inputFile, mode, null);
 			}
 			catch (IOException)
 			{
@@ -212,14 +212,14 @@ namespace nsoftware.core
 					}
 					catch (IOException ex)
 					{
-						throw new TransferException(305, j2cs.JavaString.Wrap(((Exception)ex).Message));
+						throw new TransferException(305, j2cs.JavaString.Wrap(ex.Message));
 					}
 					// -1 marks end of file; the finally block still closes the input.
 					if (count == -1)
 					{
 						return;
 					}
-					this.Write(buffer, 0, count, mode, (j2cs.OutputStream)stream);
+					this.Write(buffer, 0, count, mode, stream);
 					lock (base.syncRoot)
 					{
 						// Lets pending socket events run between chunks.
@@ -371,7 +371,7 @@ namespace nsoftware.core
 			if (this.connectionError == null)
 			{
 				// Total is counted only while no error is set.
-				bytesSent += (long)count;
+				bytesSent += count;
 				this.OnTransfer(bytesSent, data);
 			}
 		}
