@@ -116,9 +116,9 @@ namespace nsoftware.core
 				this.CloseOutputFile();
 			}
 		}
-		internal void ReceiveLines(int transferMode)
+		internal void ReceiveLines(int receiveMode)
 		{
-			mode = transferMode;
+			mode = receiveMode;
 			base.SetLineTerminator(CoreBase.CrLfBytes);
 			this.RunTransfer();
 		}

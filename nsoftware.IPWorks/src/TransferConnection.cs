@@ -122,7 +122,7 @@ namespace nsoftware.core
 		{
 			lock (base.syncRoot)
 			{
-				// Already stopped receiving; nothing to reset.
+				// Already connected; nothing to do.
 				if (this.IsConnected())
 				{
 					return;
