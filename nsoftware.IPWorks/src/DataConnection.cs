@@ -69,7 +69,7 @@ namespace nsoftware.core
 			{
 				lock (syncRoot)
 				{
-					SetTransferThread(System.Threading.Thread.CurrentThread);
+					SetTransferThread(Thread.CurrentThread);
 				}
 				// Receiving is turned on before the owner starts, so no data is missed.
 				this.SetReceiving(true);

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using nsoftware.core.j2cs;
 
 namespace nsoftware.core
 {
